@@ -253,14 +253,18 @@ namespace DbViewer.Import
                 }
                 if(radioButton2.Checked){ // "Manually enter."
                     ManuallyEnterForm manuForm = new ManuallyEnterForm(_scrFileName);
-                    manuForm.ShowDialog(this);
+                    if (manuForm.ShowDialog(this) == DialogResult.OK)
+                    {
+                        _dstFileName = manuForm.DstFileName;
+                        this.DialogResult = DialogResult.OK;
+                    }
                     return;
                 }
                 if(radioButton3.Checked){ // "Inherit current database structure."
                     Form1 form1 = this.Owner as Form1;
                     DBFTable _dstTable = form1.CurrentTabPage.Table as DBFTable;
                     DBFHelper _dstDK = new DBFHelper(_dstTable);
-                    DataColumnCollection dstColus = _dstDK.ColumnInfo; // ColumnInfo
+                    List<ColumnInfo> dstColus = _dstDK.ColumnInfo; // ColumnInfo
 
                     // parse file
                     fileParser = new FileParser(_scrFileName, dstColus, this);
@@ -276,7 +280,7 @@ namespace DbViewer.Import
                     Form1 form1 = this.Owner as Form1;
                     DBFTable _dstTable = form1.CurrentTabPage.Table as DBFTable;
                     DBFHelper _dstDK = new DBFHelper(_dstTable);
-                    DataColumnCollection dstColus = _dstDK.ColumnInfo; // ColumnInfo
+                    List<ColumnInfo> dstColus = _dstDK.ColumnInfo; // ColumnInfo
 
                     // parse file
                     fileParser = new FileParser(_scrFileName, dstColus, this);
@@ -298,7 +302,7 @@ namespace DbViewer.Import
                     if (ofileDialog.ShowDialog() == DialogResult.OK)
                     {
                         DBFHelper _dstDK = new DBFHelper(ofileDialog.FileName);
-                        DataColumnCollection dstColus = _dstDK.ColumnInfo; // ColumnInfo
+                        List<ColumnInfo> dstColus = _dstDK.ColumnInfo; // ColumnInfo
 
                         // parse file
                         fileParser = new FileParser(_scrFileName, dstColus, this);
