@@ -35,9 +35,9 @@ namespace DbViewer
         /// <summary>
         /// Connects the node to the datasource
         /// </summary>
-        public OBVITOTransaction Connect()
+        public DMWTransaction Connect()
         {
-            OBVITOTransaction t = new OBVITOTransaction(false);
+            DMWTransaction t = new DMWTransaction(false);
             try
             {
                                     System.Collections.ArrayList AllTables = db.GetTables();

@@ -201,6 +201,7 @@ namespace DbViewer.DAL
         public void Open()
         {
             _cDBFAPI = new CDBFAPI(fileName);
+            LoadFirstTwoPages();
         }
 
         public override void Close()

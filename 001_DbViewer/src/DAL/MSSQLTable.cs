@@ -298,9 +298,9 @@ namespace DbViewer.DAL
         /// Update a row
         /// </summary>
         /// <param name="rowIndex"></param>
-        public override RenveZa.Data.OBVITOTransaction UpdateRow(int rowIndex)
+        public override RenveZa.Data.DMWTransaction UpdateRow(int rowIndex)
         {
-            RenveZa.Data.OBVITOTransaction tran = new RenveZa.Data.OBVITOTransaction(false);
+            RenveZa.Data.DMWTransaction tran = new RenveZa.Data.DMWTransaction(false);
             DataTable table = null;
             // A row can be changed only while it sits in one of the two cached pages.
             if (IsRowCachedInPage(0, rowIndex))
@@ -357,10 +357,10 @@ namespace DbViewer.DAL
             //Reload the cache
             LoadFirstTwoPages();
         }
-        public override RenveZa.Data.OBVITOTransaction InsertRow(object[] values)
+        public override RenveZa.Data.DMWTransaction InsertRow(object[] values)
         {
             // Status starts as true, so the reload runs whenever Update does not throw.
-            RenveZa.Data.OBVITOTransaction tran = new RenveZa.Data.OBVITOTransaction(true);
+            RenveZa.Data.DMWTransaction tran = new RenveZa.Data.DMWTransaction(true);
             // New rows are always added through the first cached page's table.
             DataTable table = CachePages[0]._table;
             if (getDataAdapter().InsertCommand == null)

@@ -31,6 +31,12 @@ namespace DbViewer.Forms
             Array.Sort(notImplementedToolMenuItems);
             Array.Sort(notImplementedToolButtons);
             InitializeComponent();
+            // Mono's DataGridView ends the edit and raises RowLeave where .NET raises RowValidated,
+            // but never RowValidated itself: there RowLeave raises it, so edited rows are written back.
+            if (Type.GetType("Mono.Runtime") != null)
+                dataGridView1.RowLeave += delegate(object sender, DataGridViewCellEventArgs e) {
+                    typeof(DataGridView).GetMethod("OnRowValidated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dataGridView1, new object[] { e });
+                };
         }
 
         /// <summary>
@@ -501,7 +507,7 @@ namespace DbViewer.Forms
 
         internal void openEditor(string fileName)
         {
-            EditorForm ec = new EditorForm();
+            DPEditor.Form1 ec = new DPEditor.Form1();
             ec.SetOpenFile(fileName, fileName);
             ec.Show();
             ec.setSpaces(false);
@@ -509,7 +515,7 @@ namespace DbViewer.Forms
 
         internal void openEditor(string title, string content)
         {
-            EditorForm ec = new EditorForm();
+            DPEditor.Form1 ec = new DPEditor.Form1();
             ec.OpenNew(title);
             ec.Show();
             ec.setSpaces(false);
@@ -839,7 +845,7 @@ namespace DbViewer.Forms
             optionSet.Add(optRecordStart);
             optionSet.Add(optHexMode);
 
-            toolTaskProcess(optionSet, null, new HexdumpTaskExecutor(this), sender);
+            toolTaskProcess(optionSet, null, new LinedumpTaskExecutor(this), sender);
         }
 
         private void linedumpToolStripMenuItem_Click(object sender, EventArgs e)

@@ -511,13 +511,13 @@ namespace DbViewer.Import
                                 break;
                         }
                         // A separator is added unless this is the last column. If ignored columns
-                        // come at the end, the list is left with a trailing ", ".
+                        // come at the end, the trailing ", " is trimmed below.
                         if (!(_columnsInfo.Count == i + 1)) sql += ", ";
                     }
                     string connectionString = string.Format(db.ConnectionString, dir);
                     OleDbConnection conn = new OleDbConnection(connectionString);
                     conn.Open();
-                    sql += ");";
+                    sql = sql.TrimEnd(',', ' ') + ");";
                     OleDbCommand cmd = new OleDbCommand(sql, conn);
                     cmd.ExecuteNonQuery();
                     conn.Close();
@@ -559,7 +559,6 @@ namespace DbViewer.Import
             }
             finally
             {
-                form.CloseForm();
                 if (dbfFile != null) dbfFile.Close();
                 if (File.Exists(dir + ttmp + ".dbf"))
                 {
@@ -573,6 +572,7 @@ namespace DbViewer.Import
                         form.Exception = exc;
                     }
                 }
+                form.CloseForm();
             }
         }
         #region Helpers
@@ -621,11 +621,10 @@ namespace DbViewer.Import
                 try
                 {
                     double temp;
-                    // Swaps '.' for ',' before parsing and back afterwards. This works only where
-                    // the current culture uses a comma as the decimal separator.
-                    if (double.TryParse(value.Replace('.', ','), out temp))
+                    // The file's decimal separator is '.', whatever the current culture.
+                    if (double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out temp))
                     {
-                        ret = temp.ToString().Replace(',', '.');
+                        ret = temp.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 catch
@@ -1064,7 +1063,7 @@ namespace DbViewer.Import
             if (value[0] == '0') return false;
 
             double temp;
-            return double.TryParse(value.Replace('.', ','), out temp);
+            return double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out temp);
         }
 
         /// <summary>

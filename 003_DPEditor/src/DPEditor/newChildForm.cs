@@ -331,7 +331,8 @@ namespace DPEditor
 			if (!((Form1)this.ParentForm).RemoveTab(tab, this))
 				e.Cancel = true;
 
-			MainForm.forms--;
+			if (!e.Cancel)
+				MainForm.forms--;
 
 			// Menus are disabled once the last child window closes.
 			if (MainForm.forms == 0)
@@ -452,6 +453,9 @@ namespace DPEditor
 
 		private void newChildForm_Activated(object sender, System.EventArgs e)
 		{
+			// Under Mono an MDI child is activated before its Load has made the views.
+			if (!ScintillaLoaded)
+				return;
 			SCCTop.ScintillaResize(SCPanel.Left, SCPanelTop.Top, SCPanelTop.Width + 50, SCPanelTop.Height + 50);
 			SC.ScintillaResize(SCPanelLeft.Left + SCPanelLeft.Width + splitter1.Width, SCPanelTop.Top + SCPanelTop.Height + splitter2.Height, this.Width - SCPanelLeft.Width - splitter1.Width + 44 , SCPanelLeft.Height - SCPanelTop.Height - splitter2.Height + 50);
 			SCCLeft.ScintillaResize(SCPanelLeft.Left, SCPanelLeft.Top + 4 , SCPanelLeft.Width + 50, SCPanelLeft.Height + 46);

@@ -1181,7 +1181,7 @@ namespace ScintillaTest
 				p = p | SCFIND_WHOLEWORD;
 			// Moving the caret to StartPosition and then anchoring makes the search begin there.
 			// Returns the match start or -1. MatchCase plus WholeWord gives flags 4 | 2 = 6.
-			Win32.User.SendMessage(SciHandle, SCI_SETCURRENTPOS, StartPosition, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, StartPosition, (nint)0);
 			Win32.User.SendMessage(SciHandle, SCI_SEARCHANCHOR, 0, (nint)0);
 			return SendMessage(SciHandle, SCI_SEARCHNEXT, p, Text);
 		}
