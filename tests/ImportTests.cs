@@ -265,8 +265,7 @@ namespace DbViewer.Tests
                 "D,N,L,C,Z,M\r\n01/02/2020,1.25,T,abc,007,12\r\n20200315,10,F,x,008,abc\r\n"));
             parser.Close();
 
-            Assert.Equal(new[] { ColumnTypes.Date, ColumnTypes.Numeric, ColumnTypes.Logical, ColumnTypes.Character, ColumnTypes.Character, ColumnTypes.Character },
-                parser.ColumnsInfo.Select(c => c.Type));
+            Assert.Equal(new[] { "Date", "Numeric", "Logical", "Character", "Character", "Character" }, parser.ColumnsInfo.Select(c => c.Type.ToString()));
             Assert.Equal(new[] { 8, 4, 1, 3, 3, 3 }, parser.ColumnsInfo.Select(c => c.Size));
             Assert.Equal(2, parser.ColumnsInfo[1].Decimal);
         }

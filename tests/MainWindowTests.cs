@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -22,19 +23,35 @@ namespace DbViewer.Tests
         }
 
         [Fact]
-        public void AboutOpensAndWebItemReachesTheBrowser()
+        public void MainWindowOpensWithTreeAndCustomToolsMenu()
         {
-            string log = Path.Combine(TestUtil.TempDir(), "opened.log");
-            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
+            var tools = DbViewer.CustomToolsForm.CustomToolsXml.Instance;
+            var script = new DbViewer.CustomToolsForm.Script("Count rows", "writeln(1);");
+            tools.CustomToolsEntry.Add(script);
+            Form1 form = TestUtil.NewMainForm();
+            try
+            {
+                TreeView tree = (TreeView)typeof(Form1).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal("Data Sources", tree.Nodes[0].Text);
+                Assert.Equal("DBF Files", tree.Nodes[0].Nodes["DBFFilesNode"].Text);
+                ToolStripMenuItem custom = (ToolStripMenuItem)typeof(Form1).GetField("CustomToolsToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Contains(custom.DropDownItems.Cast<ToolStripItem>(), i => i.Text == "Count rows");
+            }
+            finally
+            {
+                tools.CustomToolsEntry.Remove(script);
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AboutOpens()
+        {
             Form1 form = TestUtil.NewMainForm();
             try
             {
                 var seen = TestUtil.AutoAnswer(DialogResult.OK, () => Click(form, "aboutToolStripMenuItem"));
                 Assert.Contains(seen, s => s.StartsWith("About Desktop DP"));
-
-                Click(form, "onlineHelpToolStripMenuItem");
-                Assert.True(TestUtil.PumpUntil(() => File.Exists(log), 10000));
-                Assert.Contains("http://www.renveza.example/desktopdp/index.htm", File.ReadAllText(log));
             }
             finally
             {

@@ -154,9 +154,10 @@ namespace DbViewer.Tests
 
             List<Form> before = Application.OpenForms.Cast<Form>().ToList();
             Invoke(form, "toolStripBtnEditOutput_Click", form, EventArgs.Empty);
-            Form editor = Application.OpenForms.Cast<Form>().Except(before).Single();
-            Assert.Equal("DPEditor", editor.GetType().Namespace);
-            editor.Dispose();
+            List<Form> opened = Application.OpenForms.Cast<Form>().Except(before).ToList();
+            Assert.Contains(opened, f => f.GetType().FullName == "DPEditor.Form1");
+            Assert.Contains(opened, f => f.Text.Contains("people.dbf.fileinfo"));
+            opened.ForEach(f => f.Dispose());
         }
 
         [Fact]

@@ -89,7 +89,7 @@ namespace DesktopDPTools
             return line;
         }
 
-        /// <summary>The field indexes a job file (-j, or the given path) lists.</summary>
+        /// <summary>The field indexes the job file lists; a missing file, no fields or an unknown field is a bad job file.</summary>
         public List<int> JobFields(string path)
         {
             if (path == null) throw new ToolException("no job file");

@@ -63,6 +63,7 @@ namespace DbViewer.ToolForms
                 browse.Click += new EventHandler(browse_Click);
                 FlowLayoutPanel jobFile = new FlowLayoutPanel();
                 jobFile.AutoSize = true;
+                jobFile.WrapContents = false;
                 jobFile.Margin = new Padding(0);
                 jobFile.Controls.Add(textBoxJobFile);
                 jobFile.Controls.Add(browse);
