@@ -83,11 +83,7 @@ namespace DbViewer.Tests
             Call(form, "treeView1_NodeMouseDoubleClick", Tree(form), new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0));
         }
 
-        /// <summary>
-        /// Types into a cell (the grid pushes the value) and leaves the row. Mono's grid raises
-        /// RowLeave but never RowValidated, so the handler Form1 hangs on it is called as
-        /// WinForms would call it.
-        /// </summary>
+        /// <summary>Types into a cell (the grid pushes the value) and, unless told not to, leaves the row.</summary>
         private static void EditCell(Form1 form, int row, int column, string text, bool leaveRow = true)
         {
             DataGridView grid = form.DataGridView;
@@ -97,7 +93,6 @@ namespace DbViewer.Tests
             grid.EndEdit();
             if (!leaveRow) return;
             grid.CurrentCell = grid.Rows[row == 0 ? 1 : 0].Cells[0];
-            Call(form, "dataGridView1_RowValidated", grid, new DataGridViewCellEventArgs(column, row));
         }
 
         private static void SortBy(Form1 form, int column)
@@ -342,6 +337,41 @@ namespace DbViewer.Tests
             }
             finally { form.Dispose(); }
         }
+
+        #endregion
+
+        #region jobs 10 and 11: SQL Server and Access have no server or engine here
+
+        /// <summary>Opens the data source from File > Open and double-clicks it; returns the messages shown.</summary>
+        private static List<string> ConnectFails(DbTypes type, params string[] fields)
+        {
+            Form1 form = TestUtil.NewMainForm();
+            try
+            {
+                Assert.Empty(Open(form, type, fields));
+                TreeNode source = Tree(form).Nodes[0].Nodes[1];
+                List<string> seen = TestUtil.AutoAnswer(DialogResult.OK, () => DoubleClick(form, source));
+                Assert.Empty(source.Nodes);
+                return seen;
+            }
+            finally { form.Dispose(); }
+        }
+
+        [Fact]
+        public void SqlServerSourceFailsWithItsMessage()
+        {
+            Assert.Contains(ConnectFails(DbTypes.MSSQL, "localhost", "master", "sa", "secret"), s => s.StartsWith("Connect Error!: Can't get tables."));
+        }
+
+        [Fact]
+        public void AccessSourceIsRefused()
+        {
+            Assert.Contains(ConnectFails(DbTypes.Access, Path.Combine(TestUtil.TempDir(), "data.mdb")), s => s.StartsWith("Connect Error!: Can't get tables.") && s.Contains("Access"));
+        }
+
+        #endregion
+
+        #region job 9: primary keys
 
         [Fact]
         public void TableWithoutPrimaryKeyWarnsAndRefusesEdits()
