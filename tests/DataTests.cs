@@ -11,6 +11,7 @@ using DbViewer.DAL;
 using DbViewer.Forms;
 using MySql.Data.MySqlClient;
 using Xunit;
+using static DbViewer.Tests.TestUtil;
 
 namespace DbViewer.Tests
 {
@@ -22,16 +23,6 @@ namespace DbViewer.Tests
     public class DataTests
     {
         #region helpers
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        private static void Call(object o, string method, params object[] args)
-        {
-            o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
 
         private static DataColumn Col(string name, char type, int length, int decimals)
         {

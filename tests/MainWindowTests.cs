@@ -18,7 +18,7 @@ namespace DbViewer.Tests
     {
         private static void Click(Form1 form, string itemName)
         {
-            ToolStripItem item = (ToolStripItem)typeof(Form1).GetField(itemName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            ToolStripItem item = TestUtil.Field<ToolStripItem>(form, itemName);
             item.PerformClick();
         }
 
@@ -31,10 +31,10 @@ namespace DbViewer.Tests
             Form1 form = TestUtil.NewMainForm();
             try
             {
-                TreeView tree = (TreeView)typeof(Form1).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                TreeView tree = TestUtil.Field<TreeView>(form, "treeView1");
                 Assert.Equal("Data Sources", tree.Nodes[0].Text);
                 Assert.Equal("DBF Files", tree.Nodes[0].Nodes["DBFFilesNode"].Text);
-                ToolStripMenuItem custom = (ToolStripMenuItem)typeof(Form1).GetField("CustomToolsToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                ToolStripMenuItem custom = TestUtil.Field<ToolStripMenuItem>(form, "CustomToolsToolStripMenuItem");
                 Assert.Contains(custom.DropDownItems.Cast<ToolStripItem>(), i => i.Text == "Count rows");
             }
             finally

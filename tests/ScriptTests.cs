@@ -10,6 +10,7 @@ using DbViewer.DAL;
 using DbViewer.Forms;
 using DbViewer.Javascript;
 using Xunit;
+using static DbViewer.Tests.TestUtil;
 
 namespace DbViewer.Tests
 {
@@ -21,11 +22,6 @@ namespace DbViewer.Tests
     public class ScriptTests
     {
         private const BindingFlags NonPublic = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        private static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, NonPublic).GetValue(obj);
-        }
 
         private static ToolStripMenuItem CustomTools(Form1 form)
         {

@@ -100,6 +100,18 @@ namespace DbViewer.Tests
             foreach (Form f in Application.OpenForms) yield return f;
         }
 
+        /// <summary>A private instance field of a form or control, read by name.</summary>
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        /// <summary>Calls a private instance method (an event handler) by name.</summary>
+        public static void Call(object o, string method, params object[] args)
+        {
+            o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+        }
+
         /// <summary>The folder DbViewer.exe and the stand-ins built beside it are in.</summary>
         public static string ProgramDir
         {

@@ -100,11 +100,6 @@ namespace DbViewer.Tests
             }
         }
 
-        private static void Invoke(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
-        }
-
         /// <summary>
         /// Clicks a Tools handler; its dialog (if any) gets the values and OK. Waits for the tool,
         /// answering message boxes, and returns their texts.
@@ -122,7 +117,7 @@ namespace DbViewer.Tests
                 dialog.AcceptButton.PerformClick();
             };
             timer.Start();
-            Invoke(form, handler, new ToolStripMenuItem(title), EventArgs.Empty);
+            TestUtil.Call(form, handler, new ToolStripMenuItem(title), EventArgs.Empty);
             timer.Dispose();
             return TestUtil.AutoAnswer(DialogResult.OK, () =>
                 Assert.True(TestUtil.PumpUntil(() => form.CurrentTabPage.Table.TableStatus == TableStatus.Normal)));
@@ -153,7 +148,7 @@ namespace DbViewer.Tests
             Assert.Contains("Records: 4", OutputLines);
 
             List<Form> before = Application.OpenForms.Cast<Form>().ToList();
-            Invoke(form, "toolStripBtnEditOutput_Click", form, EventArgs.Empty);
+            TestUtil.Call(form, "toolStripBtnEditOutput_Click", form, EventArgs.Empty);
             List<Form> opened = Application.OpenForms.Cast<Form>().Except(before).ToList();
             Assert.Contains(opened, f => f.GetType().FullName == "DPEditor.Form1");
             Assert.Contains(opened, f => f.Text.Contains("people.dbf.fileinfo"));
@@ -228,12 +223,12 @@ namespace DbViewer.Tests
                 dialog.AcceptButton.PerformClick();
             };
             timer.Start();
-            Invoke(form, "toolStripBtnDataManager_Click", new ToolStripMenuItem("DataManager"), EventArgs.Empty);
+            TestUtil.Call(form, "toolStripBtnDataManager_Click", new ToolStripMenuItem("DataManager"), EventArgs.Empty);
             timer.Dispose();
             TestUtil.Pump(1500);
             Assert.Equal(TableStatus.Busy, form.CurrentTabPage.Table.TableStatus);
 
-            Invoke(form, "toolStripButtonStop_Click", form, EventArgs.Empty);
+            TestUtil.Call(form, "toolStripButtonStop_Click", form, EventArgs.Empty);
             List<string> seen = TestUtil.AutoAnswer(DialogResult.OK, () =>
                 Assert.True(TestUtil.PumpUntil(() => form.CurrentTabPage.Table.TableStatus == TableStatus.Normal, 10000)));
             Assert.Empty(seen);
