@@ -86,10 +86,14 @@ namespace DbViewer.Tests
             grid.CurrentCell = grid.Rows[row == 0 ? 1 : 0].Cells[0];
         }
 
+        /// <summary>A left click on the column's header, through the grid's own mouse handling.</summary>
         private static void SortBy(Form1 form, int column)
         {
-            Call(form, "dataGridView1_ColumnHeaderMouseClick", form.DataGridView,
-                new DataGridViewCellMouseEventArgs(column, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+            System.Drawing.Rectangle header = form.DataGridView.GetCellDisplayRectangle(column, -1, false);
+            MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0);
+            Call(form.DataGridView, "OnMouseDown", click);
+            Call(form.DataGridView, "OnMouseUp", click);
+            Call(form.DataGridView, "OnMouseClick", click);
         }
 
         private static List<string> Column(Form1 form, int column)
@@ -287,6 +291,27 @@ namespace DbViewer.Tests
             finally { form.Dispose(); }
         }
 
+        [Fact]
+        public void ClosingTheFirstTabShowsTheOtherAndItsNodeOpensItAgainForEdits()
+        {
+            string first = MakeDbf(new object[] { "ann", 1m, true, null }, new object[] { "bob", 2m, true, null });
+            string second = MakeDbf(new object[] { "cy", 3m, true, null });
+            Form1 form = TestUtil.NewMainForm();
+            try
+            {
+                Open(form, DbTypes.DBF, first);
+                Open(form, DbTypes.DBF, second);
+                Field<TabControl>(form, "tabControl1").SelectedIndex = 0;
+                Field<Button>(form, "closeTabBtn").PerformClick();
+                Assert.Equal(new[] { "cy" }, Column(form, 0));
+                DoubleClick(form, Tree(form).Nodes[0].Nodes["DBFFilesNode"].Nodes[0]);
+                Assert.Equal(new[] { "ann", "bob" }, Column(form, 0));
+                EditCell(form, 0, 0, "anne");
+                Assert.Equal(new[] { "anne", "bob" }, Names(first));
+            }
+            finally { form.Dispose(); }
+        }
+
         #endregion
 
         #region job 9: a MariaDB table
@@ -325,6 +350,23 @@ namespace DbViewer.Tests
                 TestUtil.AutoAnswer(DialogResult.No, () => Field<ToolStripMenuItem>(form, "closeToolStripMenuItem").PerformClick());
                 Assert.Equal(0, Field<TabControl>(form, "tabControl1").TabPages.Count);
                 Assert.Equal("dan", MySqlRun("SELECT name FROM dv_people WHERE amt = 4.25"));
+            }
+            finally { form.Dispose(); }
+        }
+
+        [Fact]
+        public void ClosingAChangedTableAnsweredYesWritesTheChange()
+        {
+            MySqlRun("DROP TABLE IF EXISTS dv_close; CREATE TABLE dv_close (id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(20));"
+                + " INSERT INTO dv_close (name) VALUES ('ann'), ('bob');");
+            Form1 form = TestUtil.NewMainForm();
+            try
+            {
+                OpenMySqlTable(form, "dv_close");
+                EditCell(form, 1, 1, "bea", false);
+                Assert.Equal(new[] { "Data Changed: Table dv_close changed. Are you want to save changes?" },
+                    TestUtil.AutoAnswer(DialogResult.Yes, () => Field<Button>(form, "closeTabBtn").PerformClick()));
+                Assert.Equal("bea", MySqlRun("SELECT name FROM dv_close WHERE id = 2"));
             }
             finally { form.Dispose(); }
         }

@@ -200,7 +200,10 @@ namespace DbViewer.DAL
 
         public void Open()
         {
+            // The old file handle is closed first, and the table starts again in file order.
+            _cDBFAPI.Close();
             _cDBFAPI = new CDBFAPI(fileName);
+            _sortIsAscending = true;
             LoadFirstTwoPages();
         }
 

@@ -214,6 +214,11 @@ namespace DbViewer.Forms
             {
                 // A new page is created only when no open page shows the same DBF file or the same
                 // table object. The primary key warning is therefore shown once per opening.
+                // A DBF file is closed with its page, so it is opened again for the new one.
+                if (dtNode.Table is DBFTable)
+                {
+                    (dtNode.Table as DBFTable).Open();
+                }
                 dtPage = new DataTableTabPage(dtNode.Table);
                 tabControl1.TabPages.Add(dtPage);
 
@@ -257,6 +262,9 @@ namespace DbViewer.Forms
                             col = new DataGridViewTextBoxColumn();
                         }
                         col.HeaderText = dc.ColumnName;
+                        // Only dataGridView1_ColumnHeaderMouseClick sorts; Mono's grid would sort an
+                        // Automatic column itself first, even in virtual mode.
+                        col.SortMode = DataGridViewColumnSortMode.Programmatic;
                         col.ValueType = dc.DataType;
                         dataGridView1.Columns.Add(col);
                     }
@@ -346,7 +354,14 @@ namespace DbViewer.Forms
 
         private void closeAllToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            foreach (DataTableTabPage dtPage in tabControl1.TabPages)
+            {
+                askToSaveChanges(dtPage);
+            }
+            // As in closeTabBtn_Click, clearing the columns writes back nothing the answers kept.
+            dataGridView1.RowValidated -= dataGridView1_RowValidated;
             dataGridView1.Columns.Clear();
+            dataGridView1.RowValidated += dataGridView1_RowValidated;
             foreach (DataTableTabPage dtPage in tabControl1.TabPages)
             {
                 dtPage.Table.Close();
@@ -395,24 +410,6 @@ namespace DbViewer.Forms
 
         private void tabControl1_ControlRemoved(object sender, ControlEventArgs e)
         {
-            // Check data cell before closing tab
-            DataTableTabPage dtPage = (DataTableTabPage)e.Control;
-            if (dtPage.Table.Changed)
-            {
-                DialogResult res = MessageBox.Show(this, "Table " + dtPage.Table.Name + " changed. Are you want to save changes?", "Data Changed", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (res == DialogResult.Yes)
-                {
-                    // Only the row that holds the first selected cell is written back before the
-                    // page goes away.
-                    DMWTransaction trans = dtPage.Table.UpdateRow(dataGridView1.SelectedCells[0].RowIndex);
-                    if (!trans.Status)
-                    {
-                        MessageBox.Show(this, "Update error. " + trans.Message,
-                            "Error", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
-                    }
-                }
-            }
-
             // Select correct tab after closing
             if (tabControl1.TabPages.Count < 2)
             {
@@ -488,20 +485,52 @@ namespace DbViewer.Forms
             }
         }
 
+        /// <summary>
+        /// Both close paths ask before the columns are cleared and the page is removed: the grid
+        /// still has its selection, and Mono's TabControl does not repaint a removed page while
+        /// the question is up.
+        /// </summary>
+        private void askToSaveChanges(DataTableTabPage dtPage)
+        {
+            // Check data cell before closing tab
+            if (dtPage.Table.Changed)
+            {
+                DialogResult res = MessageBox.Show(this, "Table " + dtPage.Table.Name + " changed. Are you want to save changes?", "Data Changed", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (res == DialogResult.Yes)
+                {
+                    // Only the row that holds the first selected cell is written back before the
+                    // page goes away.
+                    DMWTransaction trans = dtPage.Table.UpdateRow(dataGridView1.SelectedCells[0].RowIndex);
+                    if (!trans.Status)
+                    {
+                        MessageBox.Show(this, "Update error. " + trans.Message,
+                            "Error", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
+                    }
+                }
+            }
+        }
+
         private void closeTabBtn_Click(object sender, EventArgs e)
         {
+            DataTableTabPage dtPage = (DataTableTabPage)tabControl1.SelectedTab;
+            if (dtPage != null)
+            {
+                askToSaveChanges(dtPage);
+            }
             // RowValidated is detached while the columns are cleared, so clearing does not trigger
             // a write-back of the current row.
             dataGridView1.RowValidated -= dataGridView1_RowValidated;
             dataGridView1.Columns.Clear();
             dataGridView1.RowValidated += dataGridView1_RowValidated;
-            DataTableTabPage dtPage = (DataTableTabPage)tabControl1.SelectedTab;
             if (dtPage != null)
             {
                 // The table is closed before its page is removed, and removing the page raises
                 // tabControl1_ControlRemoved.
                 dtPage.Table.Close();
                 tabControl1.TabPages.Remove(dtPage);
+                // Mono raises no SelectedIndexChanged when the selected index stays the same, so
+                // the grid is rebuilt here for the page now shown, as tabControl1_ControlAdded does.
+                tabControl1_SelectedIndexChanged(sender, null);
             }
         }
 
