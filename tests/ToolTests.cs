@@ -177,11 +177,15 @@ namespace DbViewer.Tests
         }
 
         [Fact]
-        public void FiledumpFiltersCutsAndLimits()
+        public void FiledumpStartsAtTheStartRecordInLineAndHexMode()
         {
-            // Ann has no "e", Dee is past the one record asked for.
-            Run("toolStripBtnHexdump_Click", "Filedump", "e", "1", "12");
+            // Line mode from record 2: Ann is before it, Cid is past the one record asked for.
+            Run("toolStripBtnHexdump_Click", "Filedump", "o", "1", "12", "2", "x");
             Assert.Equal(new[] { "Bob       De" }, OutputLines);
+            // Hex mode from record 3: Cid's 22 bytes at offset 173, 16 a line; Dee has no "B".
+            Run("toolStripBtnHexdump_Click", "Filedump", "B", "", "16", "3", "");
+            Assert.Equal(new[] { "000000AD  20 43 69 64 20 20 20 20 20 20 20 42 6F 73 74 6F   Cid       Bosto",
+                "000000BD  6E 20 20 20 32 35" + new string(' ', 32) + "n   25" }, OutputLines);
         }
 
         [Fact]
@@ -209,30 +213,38 @@ namespace DbViewer.Tests
         [Fact]
         public void StopEndsTheRunningToolAndFreesTheTable()
         {
-            // data_manager blocks reading a job file that is a pipe nobody writes to.
+            // data_manager blocks reading a job file that is a pipe nobody writes to. Stop is clicked
+            // as soon as it is enabled (the tab turns red, the tool not started yet), then once the tool runs.
             string fifo = Path.ChangeExtension(dbf, "dm");
             Process.Start("mkfifo", "\"" + fifo + "\"").WaitForExit();
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
+            ToolStripButton stop = TestUtil.Field<ToolStripButton>(form, "toolStripButtonStop");
+            EventHandler clickStop = delegate { if (stop.Enabled) TestUtil.Call(form, "toolStripButtonStop_Click", form, EventArgs.Empty); };
+            foreach (bool early in new[] { true, false })
             {
-                ToolFormJF dialog = Application.OpenForms.OfType<ToolFormJF>().FirstOrDefault(f => f.Visible);
-                if (dialog == null) return;
-                timer.Stop();
-                Fill(dialog, new[] { fifo });
-                dialog.AcceptButton.PerformClick();
-            };
-            timer.Start();
-            TestUtil.Call(form, "toolStripBtnDataManager_Click", new ToolStripMenuItem("DataManager"), EventArgs.Empty);
-            timer.Dispose();
-            TestUtil.Pump(1500);
-            Assert.Equal(TableStatus.Busy, form.CurrentTabPage.Table.TableStatus);
+                Timer timer = new Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    ToolFormJF dialog = Application.OpenForms.OfType<ToolFormJF>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    Fill(dialog, new[] { fifo });
+                    dialog.AcceptButton.PerformClick();
+                };
+                timer.Start();
+                if (early) stop.EnabledChanged += clickStop;
+                TestUtil.Call(form, "toolStripBtnDataManager_Click", new ToolStripMenuItem("DataManager"), EventArgs.Empty);
+                stop.EnabledChanged -= clickStop;
+                timer.Dispose();
+                TestUtil.Pump(early ? 0 : 1500);
+                Assert.Equal(TableStatus.Busy, form.CurrentTabPage.Table.TableStatus);
 
-            TestUtil.Call(form, "toolStripButtonStop_Click", form, EventArgs.Empty);
-            List<string> seen = TestUtil.AutoAnswer(DialogResult.OK, () =>
-                Assert.True(TestUtil.PumpUntil(() => form.CurrentTabPage.Table.TableStatus == TableStatus.Normal, 10000)));
-            Assert.Empty(seen);
-            Assert.False(form.CurrentTabPage.LastTaskResult.ErrorOccurs);
+                if (!early) TestUtil.Call(form, "toolStripButtonStop_Click", form, EventArgs.Empty);
+                List<string> seen = TestUtil.AutoAnswer(DialogResult.OK, () =>
+                    Assert.True(TestUtil.PumpUntil(() => form.CurrentTabPage.Table.TableStatus == TableStatus.Normal, 10000)));
+                Assert.Empty(seen);
+                Assert.False(form.CurrentTabPage.LastTaskResult.ErrorOccurs);
+            }
         }
 
         [Fact]

@@ -6,7 +6,7 @@ namespace DesktopDPTools
 {
     class Args
     {
-        static readonly string[] valueFlags = { "-i", "-j", "-f", "-m", "-w", "-o" };
+        static readonly string[] valueFlags = { "-i", "-j", "-f", "-m", "-w", "-o", "-r" };
 
         Dictionary<string, List<string>> values = new Dictionary<string, List<string>>();
         HashSet<string> flags = new HashSet<string>();

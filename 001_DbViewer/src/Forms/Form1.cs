@@ -845,7 +845,7 @@ namespace DbViewer.Forms
             optionSet.Add(optRecordStart);
             optionSet.Add(optHexMode);
 
-            toolTaskProcess(optionSet, null, new LinedumpTaskExecutor(this), sender);
+            toolTaskProcess(optionSet, null, new HexdumpTaskExecutor(this), sender);
         }
 
         private void linedumpToolStripMenuItem_Click(object sender, EventArgs e)

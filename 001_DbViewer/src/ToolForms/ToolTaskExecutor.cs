@@ -80,14 +80,18 @@ namespace DbViewer.ToolForms
         public abstract void Execute();
 
         /// <summary>
-        /// Ends the running tool; doProcess then returns without reporting the exit code.
+        /// Ends the running tool, or the one doProcess is about to start; doProcess then returns
+        /// without reporting the exit code.
         /// </summary>
         public void Stop()
         {
-            stopped = true;
-            if (process != null && !process.HasExited)
+            lock (this)
             {
-                process.Kill();
+                stopped = true;
+                if (process != null && !process.HasExited)
+                {
+                    process.Kill();
+                }
             }
         }
 
@@ -121,7 +125,8 @@ namespace DbViewer.ToolForms
                 errWriter = new StreamWriter(context.ErrorFileName, false);
             StringBuilder errorText = new StringBuilder();
 
-            process = new Process();
+            // Stop sees the process only once it has started.
+            Process process = new Process();
             process.StartInfo = info;
             process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) {
                 if (e.Data != null) outWriter.WriteLine(e.Data);
@@ -135,7 +140,12 @@ namespace DbViewer.ToolForms
             };
             try
             {
-                process.Start();
+                lock (this)
+                {
+                    process.Start();
+                    this.process = process;
+                    if (stopped) process.Kill();
+                }
                 process.BeginOutputReadLine();
                 process.BeginErrorReadLine();
                 process.WaitForExit();
