@@ -82,15 +82,19 @@ namespace DbViewer.Tests
             return rows;
         }
 
-        /// <summary>Runs action while a timer presses OK on each T dialog that opens, as a user would.</summary>
-        private static void PressOk<T>(Action action) where T : Form
+        /// <summary>Runs action while a timer fills in (fill) and presses OK on each T dialog that opens, as a user would.</summary>
+        private static void PressOk<T>(Action action, Action<T> fill = null) where T : Form
         {
             HashSet<Form> done = new HashSet<Form>();
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += delegate
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f is T && f.Visible && done.Add(f)) ((Button)f.AcceptButton).PerformClick();
+                    if (f is T && f.Visible && done.Add(f))
+                    {
+                        if (fill != null) fill((T)f);
+                        ((Button)f.AcceptButton).PerformClick();
+                    }
             };
             TestUtil.EnsureUiContext();
             timer.Start();
@@ -124,7 +128,8 @@ namespace DbViewer.Tests
         [Fact]
         public void InteractiveModeMakesANewDbfFromTheFile()
         {
-            string src = Write(TestUtil.TempDir(), "people.txt", "Name,Age,Born,Member\r\nAnn,31.5,01/02/1990,T\r\nBob,4,12/31/1985,F\r\n");
+            // The last line has no line break and is a row all the same.
+            string src = Write(TestUtil.TempDir(), "people.txt", "Name,Age,Born,Member\r\nAnn,31.5,01/02/1990,T\r\nBob,4,12/31/1985,F");
             ASCIIToDBFModeForm mode = null;
             PressOk<ASCIIInteractiveImporterForm>(() => mode = RunMode(src, 1, null));
 
@@ -141,14 +146,32 @@ namespace DbViewer.Tests
         [Fact]
         public void ManualModeImportsEveryFieldAsText()
         {
-            string src = Write(TestUtil.TempDir(), "codes.txt", "a,bb\r\nccc,d\r\n");
+            // A line starting with a quoted field is split on the delimiter; no column size keeps the longest value's width.
+            string src = Write(TestUtil.TempDir(), "fruit.txt", "\"Red apple\"\t10\t0.5\r\nfig\t7\t12.25\r\n");
             ASCIIToDBFModeForm mode = null;
-            PressOk<ManuallyEnterForm>(() => mode = RunMode(src, 2, null));
+            PressOk<ManuallyEnterForm>(() => mode = RunMode(src, 2, null), f =>
+            {
+                TestUtil.Field<ComboBox>(f, "delimiterComboBox").SelectedItem = ASCIIDelimiterTypes.TAB;
+                TestUtil.Field<TextBox>(f, "columnSizeTextBox").Text = "";
+            });
 
             Assert.Equal(DialogResult.OK, mode.DialogResult);
             List<string> fields;
             List<string[]> rows = ReadDbf(mode.DstFileName, out fields);
-            Assert.Equal(new[] { "F0 C 3 0", "F1 C 2 0" }, fields);
+            Assert.Equal(new[] { "F0 C 9 0", "F1 C 2 0", "F2 C 5 0" }, fields);
+            Assert.Equal(new[] { new[] { "Red apple", "10", "0.5" }, new[] { "fig", "7", "12.25" } }, rows);
+        }
+
+        [Fact]
+        public void ManualModeColumnSizeMakesEveryFieldThatWide()
+        {
+            string src = Write(TestUtil.TempDir(), "codes.txt", "a,bb\r\nccc,d\r\n");
+            ASCIIToDBFModeForm mode = null;
+            PressOk<ManuallyEnterForm>(() => mode = RunMode(src, 2, null), f => TestUtil.Field<TextBox>(f, "columnSizeTextBox").Text = "20");
+
+            List<string> fields;
+            List<string[]> rows = ReadDbf(mode.DstFileName, out fields);
+            Assert.Equal(new[] { "F0 C 20 0", "F1 C 20 0" }, fields);
             Assert.Equal(new[] { new[] { "a", "bb" }, new[] { "ccc", "d" } }, rows);
         }
 

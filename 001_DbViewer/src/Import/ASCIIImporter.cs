@@ -27,7 +27,7 @@ namespace DbViewer.Import
 		public string ColumnSize
 		{ 
 			get { return columnSize; }
-			set { columnSize = value; }
+			set { columnSize = value; columnSizeFixed = value != string.Empty; }
 		}
 
 		public string LineDelimiter
@@ -113,8 +113,8 @@ namespace DbViewer.Import
 					rowValues.Add(cleanVal);
 					fieldsnames+=fieldName+j.ToString();
 					if (j+1!=vals.Length){fieldsstr+=", ";   fieldsnames+=", ";}
-					// Each column's width grows to the longest value seen in any row, with a
-					// minimum of 1.
+					// Without a column size, each column's width grows to the longest value seen
+					// in any row, with a minimum of 1.
 					if(!columnSizeFixed)
 					{
 						if ( curfldsize<cleanVal.Length) curfldsize=cleanVal.Length;
@@ -123,7 +123,7 @@ namespace DbViewer.Import
 					}
 					else 
 					{
-						fieldSize.Add(columnSize);
+						if (fieldSize.Count<=j) fieldSize.Add(int.Parse(columnSize));
 					}
 				}
 				string insert="INSERT INTO "+tablename+" ("+fieldsnames+") VALUES ("+fieldsstr+")";
@@ -157,16 +157,8 @@ namespace DbViewer.Import
 
 		private string[] splitValues(string str, string sp)
 		{
-			// A line starting with a quote is split on that quote character instead of the
-			// delimiter.
-			if (str.Length==0 || ((str[0] != char.Parse("\"")) && (str[0] != char.Parse("'"))))
-				return str.Split(sp.ToCharArray()); 
-			else
-			{
-				char c=str[0];
-				string[] res=str.Split(new char[]{c});
-				return res;
-			}
+			// Quoted values are split like any other; the caller strips their quotes.
+			return str.Split(sp.ToCharArray()); 
 		}
 
 

@@ -29,7 +29,8 @@ namespace DbViewer.Import
         private LineDelimiters _lineDelimiter = LineDelimiters.Undefined;
         private int _fieldCount = 0;
         /// <summary>
-        /// Holds the byte offset just past the end of each line. Row n runs from entry n-1 (or 0
+        /// Holds the byte offset just past the end of each line; a last line without a line end
+        /// gets one past the end of the file, as if it had one. Row n runs from entry n-1 (or 0
         /// for the first row) to entry n, so the count of entries is the row count.
         /// </summary>
         private List<long> _listIndexPosition = new List<long>();
@@ -280,6 +281,7 @@ namespace DbViewer.Import
                         toTruncateLenght++;
                     }
                 }
+                if (_listIndexPosition[_listIndexPosition.Count - 1] < fileStream.Length) _listIndexPosition.Add(fileStream.Length + 1);
             }
             catch (Exception exc)
             {
