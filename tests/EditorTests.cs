@@ -73,15 +73,20 @@ namespace DbViewer.Tests
         }
 
         [Fact]
-        public void UndoRestoresTheTextAndRedoRepeatsTheEdit()
+        public void UndoTakesBackOnlyTheLastPasteAndRedoPutsItBack()
         {
-            Open("t", "hello world");
-            editor.SC.Replace(0, 5, "HELLO");
-            Assert.Equal("HELLO world", Text(editor.SC));
+            string path = Path.Combine(dir, "hello.txt");
+            File.WriteAllText(path, "hello world");
+            Open(path);
+            Menu("selectAllItem_Click");
+            Menu("copyItem_Click");
+            editor.SC.GotoPosition(11);
+            Menu("pasteItem_Click");
+            Menu("pasteItem_Click");
             Menu("undoItem_Click");
-            Assert.Equal("hello world", Text(editor.SC));
+            Assert.Equal("hello worldhello world", Text(editor.SC));
             Menu("redoItem_Click");
-            Assert.Equal("HELLO world", Text(editor.SC));
+            Assert.Equal("hello worldhello worldhello world", Text(editor.SC));
         }
 
         [Fact]
@@ -130,10 +135,15 @@ namespace DbViewer.Tests
         [Fact]
         public void ClosingAChangedDocumentAsksAndCancelKeepsIt()
         {
-            newChildForm child = Open("t", "changed");
-            child.SetChanged(true);
+            string path = Path.Combine(dir, "t.txt");
+            File.WriteAllText(path, "changed");
+            newChildForm child = Open(path);
+            Menu("selectAllItem_Click");
+            Menu("copyItem_Click");
+            Menu("pasteItem_Click");
+            Assert.Equal("Unsaved document", TestUtil.Field<StatusBarPanel>(editor, "statusPanel").Text);
             List<string> asked = TestUtil.AutoAnswer(DialogResult.Cancel, () => child.Close());
-            Assert.Contains("DPEditor: Save changes to t?", asked);
+            Assert.Contains("DPEditor: Save changes to " + path + "?", asked);
             Assert.False(child.IsDisposed);
             Assert.Equal(1, editor.forms);
 

@@ -1,4 +1,6 @@
-/* Stand-in for user32.dll and the Scintilla window class of SciLexer.dll: CreateWindowEx gives an editor handle with its own document, SendMessage does the text work of the Scintilla messages ScintillaTest.Scintilla sends; nothing is drawn. */
+/* Stand-in for user32.dll and the Scintilla window class of SciLexer.dll: CreateWindowEx gives an editor handle with its own document, SendMessage does the text work of the Scintilla messages ScintillaTest.Scintilla sends and, after it, sends the parent window WM_NOTIFY with the save point, modification and update-UI notifications (through Mono's XplatUI.SendMessage, as Mono has no user32); nothing is drawn. */
+#define _GNU_SOURCE
+#include <dlfcn.h>
 #include <stdlib.h>
 #include <string.h>
 #include <stdint.h>
@@ -57,6 +59,16 @@
 #define SCFIND_WHOLEWORD 2
 #define SCFIND_MATCHCASE 4
 #define TAB_WIDTH 8
+#define WM_NOTIFY 0x4E
+#define SCN_SAVEPOINTREACHED 2002
+#define SCN_SAVEPOINTLEFT 2003
+#define SCN_UPDATEUI 2007
+#define SCN_MODIFIED 2008
+#define SC_MOD_INSERTTEXT 0x1
+#define SC_MOD_DELETETEXT 0x2
+#define SC_PERFORMED_USER 0x10
+#define SC_PERFORMED_UNDO 0x20
+#define SC_PERFORMED_REDO 0x40
 
 typedef struct { int insert; int pos; int len; char *text; int group; } Action;
 
@@ -69,9 +81,15 @@ typedef struct {
 	int depth, group, groups;                    /* open undo groups */
 } Doc;
 
-typedef struct { int used, doc, pos, anchor, tstart, tend, search; } View;
+typedef struct { int used, doc, pos, anchor, tstart, tend, search; intptr_t parent; } View;
 
 typedef struct { int cpMin, cpMax; char *text; } TextRange;
+
+/* laid out as ScintillaTest.NMHDR */
+typedef struct {
+	intptr_t hwndFrom; unsigned idFrom, code, position; int ch, modifiers, modificationType; char *text;
+	int length, linesAdded, message; unsigned wParam, lParam; int line, foldLevelNow, foldLevelPrev, margin, listType, x, y;
+} Notification;
 
 static Doc *docs; static int ndocs;
 static View *views; static int nviews;
@@ -265,6 +283,48 @@ static int column_of(Doc *d, int pos)
 	return col;
 }
 
+static int breaks(const char *s, int n)
+{
+	int i, k = 0;
+	for (i = 0; i < n; i++) k += s[i] == '\n' || (s[i] == '\r' && (i + 1 == n || s[i + 1] != '\n'));
+	return k;
+}
+
+/* calls System.Windows.Forms.XplatUI.SendMessage(parent, WM_NOTIFY, 0, n) through the running Mono runtime */
+static void send_parent(intptr_t parent, Notification *n)
+{
+	static void *method;
+	static void *(*invoke)(void *, void *, void **, void **);
+	intptr_t zero = 0, lp = (intptr_t)n;
+	int msg = WM_NOTIFY;
+	void *args[4] = { &parent, &msg, &zero, &lp };
+	if (!method) {
+		void *(*image)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+		void *(*klass)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+		void *(*find)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+		invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+		method = find(klass(image("System.Windows.Forms"), "System.Windows.Forms", "XplatUI"), "SendMessage", 4);
+	}
+	invoke(method, 0, args, 0);
+}
+
+/* notifies the parents of every view on the document, or of the view w only; a is the action done (how: SC_PERFORMED_*) */
+static void notify(int id, View *w, int code, Action *a, int how)
+{
+	Notification n;
+	int i;
+	memset(&n, 0, sizeof n);
+	n.code = code;
+	if (a) {
+		n.modificationType = (a->insert == (how != SC_PERFORMED_UNDO) ? SC_MOD_INSERTTEXT : SC_MOD_DELETETEXT) | how;
+		n.position = a->pos;
+		n.length = a->len;
+		n.linesAdded = (n.modificationType & SC_MOD_INSERTTEXT ? 1 : -1) * breaks(a->text, a->len);
+	}
+	for (i = 0; i < nviews; i++)
+		if (views[i].used && views[i].doc == id && (!w || w == &views[i])) { n.hwndFrom = i + 1; send_parent(views[i].parent, &n); }
+}
+
 intptr_t CreateWindowEx(int exStyle, const char *className, const char *windowName, int style, int x, int y, int width, int height,
 	intptr_t parent, intptr_t menu, intptr_t instance, intptr_t param)
 {
@@ -275,18 +335,16 @@ intptr_t CreateWindowEx(int exStyle, const char *className, const char *windowNa
 	memset(&views[i], 0, sizeof(View));
 	views[i].used = 1;
 	views[i].doc = doc_new();
+	views[i].parent = parent;
 	docs[views[i].doc - 1].refs = 1;
 	return i + 1;
 }
 
-int SendMessage(intptr_t hwnd, unsigned int msg, int wParam, intptr_t lParam)
+static int message(View *v, unsigned int msg, int wParam, intptr_t lParam)
 {
-	View *v = hwnd > 0 && hwnd <= nviews && views[hwnd - 1].used ? &views[hwnd - 1] : 0;
-	Doc *d;
+	Doc *d = doc_of(v->doc);
 	char *s = (char *)lParam;
 	int n, a;
-	if (!v) return 0;
-	d = doc_of(v->doc);
 	switch (msg) {
 	case SCI_ADDTEXT:
 		edit_insert(v->doc, v->pos, s, wParam);
@@ -419,7 +477,7 @@ int SendMessage(intptr_t hwnd, unsigned int msg, int wParam, intptr_t lParam)
 	case SCI_EMPTYUNDOBUFFER:
 		for (n = 0; n < d->nacts; n++) free(d->acts[n].text);
 		d->savepoint = d->savepoint == d->cur ? 0 : -1;
-		d->nacts = d->cur = 0;
+		d->nacts = d->cur = d->depth = 0;   /* no undo group stays open */
 		return 0;
 	case SCI_BEGINUNDOACTION:
 		begin_group(d);
@@ -452,6 +510,23 @@ int SendMessage(intptr_t hwnd, unsigned int msg, int wParam, intptr_t lParam)
 		return d->text != 0;
 	}
 	return 0;
+}
+
+/* does the message, then tells the parents what it changed: save point crossed, each action done, caret or text moved */
+int SendMessage(intptr_t hwnd, unsigned int msg, int wParam, intptr_t lParam)
+{
+	View *v = hwnd > 0 && hwnd <= nviews && views[hwnd - 1].used ? &views[hwnd - 1] : 0;
+	Doc *d;
+	int id, cur, modified, pos, anchor, r, i;
+	if (!v) return 0;
+	id = v->doc; d = doc_of(id); cur = d->cur; modified = d->cur != d->savepoint; pos = v->pos; anchor = v->anchor;
+	r = message(v, msg, wParam, lParam);
+	if (v->doc != id) return r;
+	if ((d->cur != d->savepoint) != modified) notify(id, 0, modified ? SCN_SAVEPOINTREACHED : SCN_SAVEPOINTLEFT, 0, 0);
+	if (msg == SCI_UNDO) for (i = cur; i-- > d->cur; ) notify(id, 0, SCN_MODIFIED, &d->acts[i], SC_PERFORMED_UNDO);
+	else for (i = cur; i < d->cur; i++) notify(id, 0, SCN_MODIFIED, &d->acts[i], msg == SCI_REDO ? SC_PERFORMED_REDO : SC_PERFORMED_USER);
+	if ((d->cur != cur && msg != SCI_EMPTYUNDOBUFFER) || v->pos != pos || v->anchor != anchor) notify(id, v, SCN_UPDATEUI, 0, 0);
+	return r;
 }
 
 int SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, int flags) { return 1; }

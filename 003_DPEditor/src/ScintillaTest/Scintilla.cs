@@ -1278,9 +1278,9 @@ namespace ScintillaTest
 				ScintillaGotFocusDelegate(this);
 
 			// Processa as mensagens do Scintilla
-			if (m.Msg == WM_NOTIFY && (int)m.LParam > 0)
+			if (m.Msg == WM_NOTIFY && m.LParam != IntPtr.Zero)
 			{
-				// The LParam > 0 test above keeps a null pointer away from PtrToStructure. The
+				// The LParam zero test above keeps a null pointer away from PtrToStructure. The
 				// hwndFrom comparison drops notifications sent by other child windows.
 				NMHDR nm = (NMHDR)Marshal.PtrToStructure(m.LParam, typeof(NMHDR));
 				if ((nint)nm.hwndFrom == SciHandle)
