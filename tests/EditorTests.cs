@@ -82,11 +82,13 @@ namespace DbViewer.Tests
             Menu("copyItem_Click");
             editor.SC.GotoPosition(11);
             Menu("pasteItem_Click");
+            editor.SC.SetSelectedText(0, 6);
+            Menu("cutItem_Click");
             Menu("pasteItem_Click");
             Menu("undoItem_Click");
-            Assert.Equal("hello worldhello world", Text(editor.SC));
+            Assert.Equal("worldhello world", Text(editor.SC));
             Menu("redoItem_Click");
-            Assert.Equal("hello worldhello worldhello world", Text(editor.SC));
+            Assert.Equal("hello worldhello world", Text(editor.SC));
         }
 
         [Fact]
@@ -140,8 +142,13 @@ namespace DbViewer.Tests
             newChildForm child = Open(path);
             Menu("selectAllItem_Click");
             Menu("copyItem_Click");
+            editor.SC.GotoPosition(7);
             Menu("pasteItem_Click");
             Assert.Equal("Unsaved document", TestUtil.Field<StatusBarPanel>(editor, "statusPanel").Text);
+            Menu("saveItem_Click");
+            Assert.Equal("Document Saved", TestUtil.Field<StatusBarPanel>(editor, "statusPanel").Text);
+            Assert.Equal("changedchanged", File.ReadAllText(path));
+            Menu("pasteItem_Click");
             List<string> asked = TestUtil.AutoAnswer(DialogResult.Cancel, () => child.Close());
             Assert.Contains("DPEditor: Save changes to " + path + "?", asked);
             Assert.False(child.IsDisposed);

@@ -231,6 +231,8 @@ namespace DPEditor
 			// The saved file is the one the child now shows, so activating it must not offer a reload.
 			child.SC.LastWriteDate = child.SC.FileLastWriteDate(fileName);
 			child.SetChanged(false);
+			// Shows the saved state in the status bar, as activating the child does.
+			child.callActivated(child, EventArgs.Empty);
 		}
 
 		private void openItem_Click(object sender, EventArgs e)

@@ -1301,10 +1301,10 @@ namespace ScintillaTest
 
 								if (ScintillaTextChangedDelegate != null)
 									ScintillaTextChangedDelegate(this);
-								// Each insertion closes the open undo group and starts a new one,
-								// so every insertion undoes as its own step. This relies on a
+								// Each insertion or deletion closes the open undo group and starts
+								// a new one, so every edit undoes as its own step. This relies on a
 								// group already being open, as ReadFile leaves it.
-								if ((nm.modificationType & SC_MOD_INSERTTEXT) > 0)
+								if ((nm.modificationType & (SC_MOD_INSERTTEXT | SC_MOD_DELETETEXT)) > 0)
 								{
 									Win32.User.SendMessage(SciHandle, SCI_ENDUNDOACTION, 0, (nint)0);
 									Win32.User.SendMessage(SciHandle, SCI_BEGINUNDOACTION, 0, (nint)0);
