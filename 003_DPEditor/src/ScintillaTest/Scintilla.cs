@@ -1278,9 +1278,9 @@ namespace ScintillaTest
 				ScintillaGotFocusDelegate(this);
 
 			// Processa as mensagens do Scintilla
-			if (m.Msg == WM_NOTIFY && (int)m.LParam > 0)
+			if (m.Msg == WM_NOTIFY && m.LParam != IntPtr.Zero)
 			{
-				// The LParam > 0 test above keeps a null pointer away from PtrToStructure. The
+				// The LParam zero test above keeps a null pointer away from PtrToStructure. The
 				// hwndFrom comparison drops notifications sent by other child windows.
 				NMHDR nm = (NMHDR)Marshal.PtrToStructure(m.LParam, typeof(NMHDR));
 				if ((nint)nm.hwndFrom == SciHandle)
@@ -1301,10 +1301,10 @@ namespace ScintillaTest
 
 								if (ScintillaTextChangedDelegate != null)
 									ScintillaTextChangedDelegate(this);
-								// Each insertion closes the open undo group and starts a new one,
-								// so every insertion undoes as its own step. This relies on a
+								// Each insertion or deletion closes the open undo group and starts
+								// a new one, so every edit undoes as its own step. This relies on a
 								// group already being open, as ReadFile leaves it.
-								if ((nm.modificationType & SC_MOD_INSERTTEXT) > 0)
+								if ((nm.modificationType & (SC_MOD_INSERTTEXT | SC_MOD_DELETETEXT)) > 0)
 								{
 									Win32.User.SendMessage(SciHandle, SCI_ENDUNDOACTION, 0, (nint)0);
 									Win32.User.SendMessage(SciHandle, SCI_BEGINUNDOACTION, 0, (nint)0);
