@@ -231,8 +231,9 @@ namespace DPEditor
 			// The saved file is the one the child now shows, so activating it must not offer a reload.
 			child.SC.LastWriteDate = child.SC.FileLastWriteDate(fileName);
 			child.SetChanged(false);
-			// Shows the saved state in the status bar, as activating the child does.
-			child.callActivated(child, EventArgs.Empty);
+			// The editor reports the save point without a caret or text change, so nothing else
+			// tells the status bar.
+			statusPanel.Text = "Document Saved";
 		}
 
 		private void openItem_Click(object sender, EventArgs e)
