@@ -146,8 +146,8 @@ namespace DbViewer.Tests
         [Fact]
         public void ManualModeImportsEveryFieldAsText()
         {
-            // A line starting with a quoted field is split on the delimiter; no column size keeps the longest value's width.
-            string src = Write(TestUtil.TempDir(), "fruit.txt", "\"Red apple\"\t10\t0.5\r\nfig\t7\t12.25\r\n");
+            // A line starting with a quoted field is split on the delimiter; the last line has no line break; no column size keeps the longest value's width.
+            string src = Write(TestUtil.TempDir(), "fruit.txt", "\"Red apple\"\t10\t0.5\r\nfig\t7\t12.25");
             ASCIIToDBFModeForm mode = null;
             PressOk<ManuallyEnterForm>(() => mode = RunMode(src, 2, null), f =>
             {

@@ -169,8 +169,7 @@ namespace DbViewer.Import
 			fs.Read(bts,0,(int)fs.Length);
 			ArrayList arr=new ArrayList();
 			int lastind=0;
-			// Text after the last line delimiter is never added, so the file should end with a
-			// delimiter.
+			// Text after the last line delimiter, when there is any, is the last line.
 			for (int i=0;i<fs.Length;i++)
 			{
 				byte curbt=bts[i];
@@ -198,6 +197,7 @@ namespace DbViewer.Import
 					lastind=i+ldelim.Length;
 				}
 			}
+			if (lastind<bts.Length) arr.Add(Encoding.ASCII.GetString(bts,lastind,bts.Length-lastind));
 			fs.Close();
 			return arr;
 		}
