@@ -179,11 +179,16 @@ namespace DbViewer.Tests
         [Fact]
         public void OpenDbfShowsItsRows()
         {
+            // Under a path longer than 80 characters.
             string path = MakeDbf(new object[] { "ann", 1.5m, true, new DateTime(2021, 3, 4) }, new object[] { "bob", 2m, false, null });
+            string longPath = Path.Combine(Path.GetDirectoryName(path), new string('d', 60), "people.dbf");
+            Directory.CreateDirectory(Path.GetDirectoryName(longPath));
+            File.Move(path, longPath);
             Form1 form = TestUtil.NewMainForm();
             try
             {
-                Open(form, DbTypes.DBF, path);
+                Open(form, DbTypes.DBF, longPath);
+                Assert.Equal("people.dbf", form.CurrentTabPage.Table.SqlTableName);
                 Assert.Equal("people.dbf", Tree(form).Nodes[0].Nodes["DBFFilesNode"].Nodes[0].Text);
                 Assert.Equal("people.dbf", form.CurrentTabPage.Text);
                 Assert.Equal(new[] { "ann", "bob" }, Column(form, 0));
@@ -242,6 +247,13 @@ namespace DbViewer.Tests
                 Assert.Equal(new[] { "ann", "cy" }, Column(form, 0));
                 Assert.StartsWith("2 Rows", Status(form));
                 Assert.Equal(new[] { "ann", "cy" }, Names(path));
+                // The last row goes too, and with no row left the context menu offers no delete.
+                DeleteCurrentRow(form, 1);
+                Assert.Equal(new[] { "ann" }, Names(path));
+                DeleteCurrentRow(form, 0);
+                Assert.Empty(Names(path));
+                Call(form, "dataGridView1_CellContextMenuStripNeeded", form.DataGridView, new DataGridViewCellContextMenuStripNeededEventArgs(-1, -1));
+                Assert.False(Field<ToolStripMenuItem>(form, "deleteRowMenuItem").Enabled);
             }
             finally { form.Dispose(); }
         }
@@ -352,6 +364,19 @@ namespace DbViewer.Tests
                 Assert.Equal("dan", MySqlRun("SELECT name FROM dv_people WHERE amt = 4.25"));
             }
             finally { form.Dispose(); }
+        }
+
+        [Fact]
+        public void FailedInsertAndDeleteLeaveTheTableUsable()
+        {
+            MySqlRun("DROP TABLE IF EXISTS dv_child; DROP TABLE IF EXISTS dv_parent; CREATE TABLE dv_parent (id INT PRIMARY KEY, name VARCHAR(5)) ENGINE=InnoDB;"
+                + " CREATE TABLE dv_child (pid INT, FOREIGN KEY (pid) REFERENCES dv_parent (id)) ENGINE=InnoDB; INSERT INTO dv_parent VALUES (1, 'a'), (2, 'b'); INSERT INTO dv_child VALUES (1);");
+            MySQLTable table = new MySQLTable(MySqlDb(), "dv_parent");
+            Assert.False(table.InsertRow(new object[] { 3, "too long" }).Status);
+            Assert.True(table.InsertRow(new object[] { 3, "c" }).Status);
+            // Row 0 is still referenced by dv_child.
+            Assert.ThrowsAny<Exception>(() => table.DeleteRow(0));
+            Assert.Equal(3, table.RowCount);
         }
 
         [Fact]
@@ -536,7 +561,7 @@ namespace DbViewer.Tests
             Assert.Equal("INSERT INTO [t]( [name], [age]) VALUES( @p0, @p1);", ms.Insert());
             Assert.Equal("[a]]b]", ms.EscapeName("a]b"));
             OleDbSql ole = new OleDbSql();
-            Assert.Equal("UPDATE [t] SET [id] = ?, [name] = ?, [age] = ? WHERE [id] = ?", ole.Update(key));
+            Assert.Equal("UPDATE [t] SET [id] = ?, [name] = ?, [age] = ? WHERE ((? = 1 AND [id] IS NULL) OR ([id] = ?))", ole.Update(key));
             Assert.Equal("INSERT INTO [t] ([id], [name], [age]) VALUES (?, ?, ?)", ole.Insert());
         }
 

@@ -125,13 +125,13 @@ namespace DbViewer.Tests
         }
 
         [Fact]
-        public void ReadingAnEmptyFileLeavesTheText()
+        public void ReadingAnEmptyFileEmptiesTheText()
         {
             string path = Path.Combine(dir, "empty.txt");
             File.WriteAllText(path, "");
-            Open("t", "kept");
+            Open("t", "gone");
             editor.SC.ReadFile(path);
-            Assert.Equal("kept", Text(editor.SC));
+            Assert.Equal("", Text(editor.SC));
         }
 
         [Fact]

@@ -130,16 +130,17 @@ namespace DbViewer.Tests
         {
             // The last line has no line break and is a row all the same.
             string src = Write(TestUtil.TempDir(), "people.txt", "Name,Age,Born,Member\r\nAnn,31.5,01/02/1990,T\r\nBob,4,12/31/1985,F");
+            // The last field is left out.
             ASCIIToDBFModeForm mode = null;
-            PressOk<ASCIIInteractiveImporterForm>(() => mode = RunMode(src, 1, null));
+            PressOk<ASCIIInteractiveImporterForm>(() => mode = RunMode(src, 1, null), f => TestUtil.Field<CheckedListBox>(f, "fieldsList").SetItemChecked(3, false));
 
             Assert.Equal(DialogResult.OK, mode.DialogResult);
             Assert.Equal(Path.ChangeExtension(src, ".dbf"), mode.DstFileName);
             List<string> fields;
             List<string[]> rows = ReadDbf(mode.DstFileName, out fields);
-            Assert.Equal(new[] { "Name C 3 0", "Age N 4 1", "Born D 8 0", "Member L 1 0" }, fields);
-            Assert.Equal(new[] { "Ann", "31.5", "19900102", "T" }, rows[0]);
-            Assert.Equal(new[] { "Bob", "19851231", "F" }, new[] { rows[1][0], rows[1][2], rows[1][3] });
+            Assert.Equal(new[] { "Name C 3 0", "Age N 4 1", "Born D 8 0" }, fields);
+            Assert.Equal(new[] { "Ann", "31.5", "19900102" }, rows[0]);
+            Assert.Equal(new[] { "Bob", "19851231" }, new[] { rows[1][0], rows[1][2] });
             Assert.Equal(4.0, double.Parse(rows[1][1], System.Globalization.CultureInfo.InvariantCulture));
         }
 
@@ -220,10 +221,11 @@ namespace DbViewer.Tests
         [Fact]
         public void CopyStructureModeWritesAnotherDbfsStructure()
         {
-            // What the mode form does once the other .dbf is chosen in its file dialog.
+            // What the mode form does once the other .dbf is chosen in its file dialog. A field 13
+            // wide has the header end's byte value in its descriptor.
             string dir = TestUtil.TempDir();
             string shape = Path.Combine(dir, "shape.dbf");
-            WriteDbf(shape, new[] { "CODE C 4 0", "PRICE N 6 2", "SOLD L 1 0" });
+            WriteDbf(shape, new[] { "CODE C 13 0", "PRICE N 6 2", "SOLD L 1 0" });
             string src = Write(dir, "prices.txt", "Code,Price,Sold\r\nA1,2.5,T\r\nB2,10.25,F\r\n");
             FileParser parser = new FileParser(src, new DbViewer.Import.DBFHelper(shape).ColumnInfo, null);
             ASCIIInteractiveImporterForm form = new ASCIIInteractiveImporterForm(parser, false);
@@ -234,8 +236,13 @@ namespace DbViewer.Tests
             Assert.Equal(DialogResult.OK, result);
             List<string> fields;
             List<string[]> rows = ReadDbf(form.DstFileName, out fields);
-            Assert.Equal(new[] { "CODE C 4 0", "PRICE N 6 2", "SOLD L 1 0" }, fields);
+            Assert.Equal(new[] { "CODE C 13 0", "PRICE N 6 2", "SOLD L 1 0" }, fields);
             Assert.Equal(new[] { new[] { "A1", "2.50", "T" }, new[] { "B2", "10.25", "F" } }, rows);
+
+            // A file cut short in its header, with no header end, is read to its end.
+            string cut = Path.Combine(dir, "cut.dbf");
+            File.WriteAllBytes(cut, File.ReadAllBytes(shape).Take(40).ToArray());
+            Assert.True(System.Threading.Tasks.Task.Run(() => new DbViewer.Import.DBFHelper(cut)).Wait(10000));
         }
 
         [Fact]
@@ -249,6 +256,10 @@ namespace DbViewer.Tests
                 Assert.Equal((int)d, (int)parser.DelimiterType);
                 Assert.Equal("3", parser.FieldCount);
             }
+            // A shorter line leaves its missing fields empty.
+            FileParser shortLine = Parse(Write(dir, "s.txt", "a,b,c\r\nd,e,f\r\ng,h\r\n"));
+            shortLine.Close();
+            Assert.Equal(new object[] { "g", "h", "" }, shortLine.DataTable.Rows[2].ItemArray);
         }
 
         [Fact]
@@ -270,6 +281,8 @@ namespace DbViewer.Tests
             string dir = TestUtil.TempDir();
             FileParser withHeader = Parse(Write(dir, "h.txt", "Name,Age\r\nAnn,31\r\nBob,42\r\n"));
             FileParser without = Parse(Write(dir, "n.txt", "Ann,31\r\nBob,42\r\n"));
+            // A page of rows starts below the header line.
+            Assert.Equal("Ann", withHeader.SupplyPageOfData(0).Rows[0][0]);
             withHeader.Close();
             without.Close();
 

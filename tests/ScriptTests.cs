@@ -237,6 +237,12 @@ namespace DbViewer.Tests
             Assert.Equal(3, InternalScriptObject.round(2.5, null));
             Assert.Equal(2.35, InternalScriptObject.round(2.346, 2), 10);
             Assert.Equal(1200, InternalScriptObject.round(1234, -2));
+            Assert.Equal(-3, InternalScriptObject.round(-2.7, null));
+
+            // A command with more output than a pipe holds is read to its end.
+            System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => InternalScriptObject.run("seq 1 100000"));
+            Assert.True(run.Wait(20000));
+            Assert.EndsWith("\n100000\n", run.Result);
         }
     }
 }

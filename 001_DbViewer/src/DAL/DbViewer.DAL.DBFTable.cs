@@ -26,11 +26,17 @@ namespace DbViewer.DAL
         {
             fileName = file;
             // The 8.3 short form of the file name is kept in shortName and returned as
-            // SqlTableName.
+            // SqlTableName. A longer path is asked again with the size the call returned, and
+            // without a short form the file's own name is kept.
             System.Text.StringBuilder s = new System.Text.StringBuilder(80);
             int l = Win32.Kernel.GetShortPathName(fileName, s, s.Capacity);
+            if (l > s.Capacity)
+            {
+                s = new System.Text.StringBuilder(l);
+                l = Win32.Kernel.GetShortPathName(fileName, s, s.Capacity);
+            }
             name = System.IO.Path.GetFileName(file);
-            shortName = System.IO.Path.GetFileName(s.ToString());
+            shortName = System.IO.Path.GetFileName(l > 0 ? s.ToString() : file);
             db = new Database();
             db.DbType = DbTypes.DBF;
             db.DbFile = System.IO.Path.GetDirectoryName(file);

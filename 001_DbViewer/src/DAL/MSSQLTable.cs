@@ -30,7 +30,7 @@ namespace DbViewer.DAL
         public static ArrayList GetTables(Database db)
         {
             ArrayList tableList = new ArrayList();
-            SqlConnection cnn = new SqlConnection(db.ConnectionString);
+            using SqlConnection cnn = new SqlConnection(db.ConnectionString);
             // xtype 'U' lists user tables only, so views and system tables are left out.
             string sql = "SELECT name FROM sysobjects WHERE xtype = 'U'";
             SqlDataAdapter adapter = new SqlDataAdapter(sql, cnn);
@@ -244,7 +244,8 @@ namespace DbViewer.DAL
             getDataAdapter().Fill(table);
             //Then clear the schema table
             table.Rows.Clear();
-            // FETCH ABSOLUTE is 1-based, hence the +1: a boundary of 50 starts at row 51.
+            // FETCH ABSOLUTE is 1-based, hence the +1: a boundary of 50 starts at row 51. The
+            // absolute fetch and the first FETCH NEXT give two rows, so the loop fetches the rest.
             _com.CommandText = "DECLARE @limit INT, @offset INT SET @limit = "
                 + GetRowsPerPage()
                 + " SET @offset = "
@@ -253,7 +254,7 @@ namespace DbViewer.DAL
                 + _guidCursorName
                 + " FETCH NEXT FROM "
                 + _guidCursorName
-                + " WHILE @@FETCH_STATUS = 0 AND @limit > 1 BEGIN FETCH NEXT FROM "
+                + " WHILE @@FETCH_STATUS = 0 AND @limit > 2 BEGIN FETCH NEXT FROM "
                 + _guidCursorName
                 + " SET @limit = @limit - 1 END";
             IDataReader dr = _com.ExecuteReader();

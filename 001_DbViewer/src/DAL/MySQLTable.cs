@@ -30,7 +30,7 @@ namespace DbViewer.DAL
         {
             ArrayList tables = new ArrayList();
 
-            MySqlConnection conn = new MySqlConnection(db.ConnectionString);
+            using MySqlConnection conn = new MySqlConnection(db.ConnectionString);
             MySqlDataAdapter adapter = new MySqlDataAdapter("SHOW TABLES", conn);
             DataSet dts = new DataSet();
             DataTable records = null;
@@ -56,10 +56,15 @@ namespace DbViewer.DAL
             MySqlConnection connection = getConnection();
             MySqlCommand countCmd = new MySqlCommand(sqlCmd, connection);
             connection.Open();
-            int rowCount = Convert.ToInt32(countCmd.ExecuteScalar());
-            connection.Close();
-
-            return rowCount;
+            try
+            {
+                int rowCount = Convert.ToInt32(countCmd.ExecuteScalar());
+                return rowCount;
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         override public string EscapeName(string objName)
@@ -398,8 +403,14 @@ namespace DbViewer.DAL
             // its cached page.
             dataTable.Rows[rowIndex % GetRowsPerPage()].Delete();
             getConnection().Open();
-            getDataAdapter().Update(dataTable);
-            getConnection().Close();
+            try
+            {
+                getDataAdapter().Update(dataTable);
+            }
+            finally
+            {
+                getConnection().Close();
+            }
 
             // Reloads so the cached pages match the row positions after the deletion.
             LoadFirstTwoPages();
@@ -441,6 +452,7 @@ namespace DbViewer.DAL
             {
                 // Removes the added row and also any other pending edits in the first page.
                 dataTable.RejectChanges();
+                getConnection().Close();
                 result.Message = e.Message;
                 result.Status = false;
             }

@@ -65,19 +65,25 @@ namespace DbViewer.DAL {
             OleDbCommand cmd;
 
             conn = getConnection();
-            cmd = new OleDbCommand(cmdText, conn);
-            conn.Open();
-            // The cast assumes the provider returns COUNT as a 32-bit int; a different numeric
-            // type would throw InvalidCastException here.
-            int count = (int)cmd.ExecuteScalar();
-            _rowCount = count;
-            conn.Close();
-            return count;
+            using (cmd = new OleDbCommand(cmdText, conn)) {
+                conn.Open();
+                try {
+                    // The cast assumes the provider returns COUNT as a 32-bit int; a different
+                    // numeric type would throw InvalidCastException here.
+                    int count = (int)cmd.ExecuteScalar();
+                    _rowCount = count;
+                    return count;
+                }
+                finally {
+                    conn.Close();
+                }
+            }
         }
 
         /// <summary>
-        /// Builds "DELETE ... WHERE k1 = ? AND k2 = ?". OLE DB binds "?" by position, so parameters
-        /// must be added in pkeys order; their names do not matter.
+        /// Builds "DELETE ... WHERE ((? = 1 AND k1 IS NULL) OR (k1 = ?)) AND ...", so a key that is
+        /// null matches too. OLE DB binds "?" by position, so parameters must be added in pkeys
+        /// order, each key's null flag before its value; their names do not matter.
         /// </summary>
         protected override void createDeleteCommand(System.Data.DataColumn[] pkeys) {
             DataColumn pKey;
@@ -86,7 +92,7 @@ namespace DbViewer.DAL {
             strDel = "DELETE FROM " + EscapeName(this.SqlTableName) + " WHERE ";
             for (int pkeyIndex = 0; pkeyIndex < pkeys.Length; pkeyIndex++) {
                 pKey = (DataColumn)pkeys[pkeyIndex];
-                strDel += EscapeName(pKey.ColumnName) + " = ?";
+                strDel += "((? = 1 AND " + EscapeName(pKey.ColumnName) + " IS NULL) OR (" + EscapeName(pKey.ColumnName) + " = ?))";
                 if (pkeyIndex != pkeys.Length - 1) {
                     strDel += " AND ";
                 }
@@ -96,6 +102,7 @@ namespace DbViewer.DAL {
 
             int oldItemCounter = 0;
             foreach (DataColumn iteratingColumn in pkeys) {
+                addIsNullParameter(cmd, iteratingColumn);
                 OleDbParameter parameter = new OleDbParameter();
                 parameter.ParameterName = "@oldp" + Convert.ToString(oldItemCounter++);
                 // Original values are used so the row is matched as it was read, even if it was
@@ -107,8 +114,21 @@ namespace DbViewer.DAL {
         }
 
         /// <summary>
+        /// The "? = 1" flag of a key's null test: 1 when the row's original value is null.
+        /// </summary>
+        private void addIsNullParameter(OleDbCommand cmd, DataColumn column) {
+            OleDbParameter isNull = new OleDbParameter();
+            isNull.ParameterName = "@isnull" + column.Ordinal;
+            isNull.DbType = DbType.Int32;
+            isNull.SourceColumnNullMapping = true;
+            isNull.SourceVersion = DataRowVersion.Original;
+            isNull.SourceColumn = column.ColumnName;
+            cmd.Parameters.Add(isNull);
+        }
+
+        /// <summary>
         /// Parameters go in the order the SQL expects: every column's current value for the SET
-        /// part, then each key's original value for the WHERE part.
+        /// part, then each key's null flag and original value for the WHERE part.
         /// </summary>
         protected override void createUpdateCommand(System.Data.DataColumn[] pkeys) {
             string strUpdate;
@@ -128,6 +148,7 @@ namespace DbViewer.DAL {
 
             int oldItemCounter = 0;
             foreach (DataColumn iteratingColumn in pkeys) {
+                addIsNullParameter(cmd, iteratingColumn);
                 OleDbParameter parameter = new OleDbParameter();
                 parameter.ParameterName = "@oldp" + Convert.ToString(oldItemCounter++);
                 parameter.SourceVersion = DataRowVersion.Original;
@@ -233,11 +254,15 @@ namespace DbViewer.DAL {
             DataRow dr = CachePages[0]._table.Rows[rowIndex];
             dr.Delete();
             getConnection().Open();
-            getDataAdapter().Update(CachePages[0]._table);
-            // Done only after a successful write, so the cached count and index stay in step with
-            // the database.
-            CachePages[0].HighestIndex--;
-            getConnection().Close();
+            try {
+                getDataAdapter().Update(CachePages[0]._table);
+                // Done only after a successful write, so the cached count and index stay in step
+                // with the database.
+                CachePages[0].HighestIndex--;
+            }
+            finally {
+                getConnection().Close();
+            }
             _rowCount--;
         }
 

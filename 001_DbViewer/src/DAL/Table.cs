@@ -128,8 +128,8 @@ namespace DbViewer.DAL
         }
 
         /// <summary>
-        /// Positional form: every column in SET, then each key in WHERE, e.g.
-        /// "UPDATE [t] SET [a] = ?, [b] = ? WHERE [a] = ?".
+        /// Positional form: every column in SET, then each key in WHERE, matching a null key too,
+        /// e.g. "UPDATE [t] SET [a] = ?, [b] = ? WHERE ((? = 1 AND [a] IS NULL) OR ([a] = ?))".
         /// </summary>
         protected virtual string getUpdateSql(DataColumn[] pkeys)
         {
@@ -145,7 +145,7 @@ namespace DbViewer.DAL
             sql += " WHERE ";
             for (int i = 0; i < pkeys.Length; i++)
             {
-                sql += EscapeName(pkeys[i].ColumnName) + " = ?";
+                sql += "((? = 1 AND " + EscapeName(pkeys[i].ColumnName) + " IS NULL) OR (" + EscapeName(pkeys[i].ColumnName) + " = ?))";
                 if (i != pkeys.Length - 1)
                 {
                     sql += " AND ";

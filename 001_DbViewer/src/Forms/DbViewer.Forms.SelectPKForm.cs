@@ -15,6 +15,16 @@ namespace DbViewer.Forms
         private ListBox listBox1;
 
         private Table table;
+        private DataColumn[] primaryKey;
+
+        /// <summary>
+        /// The columns chosen with OK, for the caller to take as the table's primary key.
+        /// </summary>
+        public DataColumn[] PrimaryKey
+        {
+            get { return primaryKey; }
+        }
+
         public SelectPKForm()
         {
             InitializeComponent();
@@ -117,6 +127,7 @@ namespace DbViewer.Forms
                     // and leaves the dialog open.
                     foreach (DataColumn o in listBox1.SelectedItems)
                         pkArrayList.Add(o);
+                    primaryKey = (DataColumn[])pkArrayList.ToArray(typeof(DataColumn));
                     this.DialogResult = DialogResult.OK;
                 }
                 catch (Exception ex)

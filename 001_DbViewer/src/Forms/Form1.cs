@@ -33,9 +33,11 @@ namespace DbViewer.Forms
             InitializeComponent();
             // Mono's DataGridView ends the edit and raises RowLeave where .NET raises RowValidated,
             // but never RowValidated itself: there RowLeave raises it, so edited rows are written back.
+            // A row that a delete has just taken off the end is not there to write.
             if (Type.GetType("Mono.Runtime") != null)
                 dataGridView1.RowLeave += delegate(object sender, DataGridViewCellEventArgs e) {
-                    typeof(DataGridView).GetMethod("OnRowValidated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dataGridView1, new object[] { e });
+                    if (e.RowIndex < CurrentTabPage.Table.RowCount)
+                        typeof(DataGridView).GetMethod("OnRowValidated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dataGridView1, new object[] { e });
                 };
         }
 
@@ -439,9 +441,9 @@ namespace DbViewer.Forms
             // This return comes before the menu is assigned, so no context menu appears while a
             // task is running on the table.
             if (CurrentTabPage.Table.TableStatus == TableStatus.Busy) return;
-            // Deleting is offered only when the table does not need a primary key or already has
-            // one.
-            if (!CurrentTabPage.Table.NeedPrimaryKey || CurrentTabPage.Table.HasPrimaryKeys())
+            // Deleting is offered only when the table has a row and does not need a primary key or
+            // already has one.
+            if (CurrentTabPage.Table.RowCount != 0 && (!CurrentTabPage.Table.NeedPrimaryKey || CurrentTabPage.Table.HasPrimaryKeys()))
             {
                 deleteRowMenuItem.Enabled = true;
             }
@@ -621,7 +623,11 @@ namespace DbViewer.Forms
                 // The page's color and font are what tabControl1_DrawItem paints, so a busy
                 // table's tab shows in red italics.
                 CurrentTabPage.ForeColor = Color.Black;
+                // A font that the page got here before is disposed once replaced; the tab
+                // control's own font, which the page starts with, is not.
+                Font oldFont = CurrentTabPage.Font;
                 CurrentTabPage.Font = new Font(CurrentTabPage.Font, FontStyle.Regular);
+                if (oldFont != tabControl1.Font) oldFont.Dispose();
 
                 if (dtPage.Table.TableStatus == TableStatus.Busy)
                 {
@@ -629,7 +635,9 @@ namespace DbViewer.Forms
                     toolStripBtnEditOutput.Enabled = false;
                     toolStripButtonStop.Enabled = true;
                     CurrentTabPage.ForeColor = Color.Red;
+                    oldFont = CurrentTabPage.Font;
                     CurrentTabPage.Font = new Font(CurrentTabPage.Font, FontStyle.Italic);
+                    oldFont.Dispose();
                 }
                 else
                 {
@@ -1176,7 +1184,7 @@ namespace DbViewer.Forms
             if (CurrentTabPage != null && CurrentTabPage.Table.TableStatus != TableStatus.Busy)
             {
                 editInsertNewRowToolStripMenuItem.Enabled = true;
-                // Delete also needs at least one row, which the context menu path does not check.
+                // Delete also needs at least one row, as on the context menu.
                 editDeleteRowToolStripMenuItem.Enabled = CurrentTabPage.Table.RowCount != 0 && (!CurrentTabPage.Table.NeedPrimaryKey || CurrentTabPage.Table.HasPrimaryKeys());
             }
             else
@@ -1204,6 +1212,8 @@ namespace DbViewer.Forms
             g.DrawRectangle(tabPaint, tabControl1.GetTabRect(e.Index));
 
             g.DrawString(tabControl1.TabPages[e.Index].Text, tabFont, tabBrush, tabControl1.GetTabRect(e.Index));
+            tabPaint.Dispose();
+            tabBrush.Dispose();
         }
 
         private void dataGridView1_SelectionChanged(object sender, EventArgs e)

@@ -87,7 +87,7 @@ namespace DbViewer.Import
 				File.Delete(dstFileName);
 			}
 			string dstcstr=String.Format(db.ConnectionString,path);
-			OleDbConnection conn=new OleDbConnection(dstcstr);
+			using OleDbConnection conn=new OleDbConnection(dstcstr);
 			conn.Open();
 			string del=getDelimiterASCIICode();
 			for (int i=0;i<arr.Count;i++)
@@ -164,7 +164,7 @@ namespace DbViewer.Import
 
 		private ArrayList fileToArrayList()
 		{
-			FileStream fs=new FileStream(srcFileName,FileMode.Open,FileAccess.Read);
+			using FileStream fs=new FileStream(srcFileName,FileMode.Open,FileAccess.Read);
 			byte[] bts=new byte[fs.Length];
 			fs.Read(bts,0,(int)fs.Length);
 			ArrayList arr=new ArrayList();
@@ -180,9 +180,8 @@ namespace DbViewer.Import
 					flagLineDEL=true;
 					for (int j=0;j<ldelim.Length;j++)
 					{
-						// A partial delimiter match at the very end of the buffer would read past
-						// it.
-						if (bts[i+j]!=ldelim[j]) flagLineDEL=false;
+						// A partial delimiter at the very end of the buffer is no delimiter.
+						if (i+j>=bts.Length || bts[i+j]!=ldelim[j]) flagLineDEL=false;
 					}
 				}
 				if (flagLineDEL)

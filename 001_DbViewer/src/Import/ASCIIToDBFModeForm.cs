@@ -285,12 +285,17 @@ namespace DbViewer.Import
                     // parse file
                     fileParser = new FileParser(_scrFileName, dstColus, this);
 
-                    // close current table.
+                    // close current table; it is opened again even when the save fails.
                     _dstTable.Close();
-
-                    // load file
-                    fileParser.saveDataTableToDstFileDBF(_dstTable.FileName, new List<int>(), true);
-                    _dstTable.Open();
+                    try
+                    {
+                        // load file
+                        fileParser.saveDataTableToDstFileDBF(_dstTable.FileName, new List<int>(), true);
+                    }
+                    finally
+                    {
+                        _dstTable.Open();
+                    }
 
                     // close
                     this.Close();

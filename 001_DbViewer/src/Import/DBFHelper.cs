@@ -50,7 +50,9 @@ namespace DbViewer.Import
 
         /// <summary>
         /// Reads the field descriptors, which start at byte 0x20 and end at the 0x0D terminator, 32
-        /// bytes each. Any read error leaves the list partly filled without throwing.
+        /// bytes each; the terminator is looked for only where a descriptor would start, and the
+        /// end of the file ends them too. Any read error leaves the list partly filled without
+        /// throwing.
         /// </summary>
         private void LoadTableInfo()
         {
@@ -63,11 +65,13 @@ namespace DbViewer.Import
                 fileStream.Position = 0x20;
                 while (true)
                 {
-                    if (fileStream.ReadByte() == 13)
+                    int first = fileStream.ReadByte();
+                    if (first == 13 || first == -1)
                     {
                         break;
                     }
-                    index++;
+                    index += 32;
+                    fileStream.Position = 0x20 + index;
                 }
                 byte[] byt = new byte[index];
                 fileStream.Position = 0x20;

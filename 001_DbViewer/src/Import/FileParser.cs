@@ -205,6 +205,10 @@ namespace DbViewer.Import
 
             form.ShowDialog(_owner);
 
+            if (form.Exception != null)
+            {
+                throw form.Exception;
+            }
             if (form.State == State.Cancel)
             {
                 throw new UserCancelException();
@@ -251,6 +255,13 @@ namespace DbViewer.Import
                             // line.
                             if (chars[charCountIndex] == '\r') fileStream.Position++; // Windows End of Line
                             if (_lineDelimiter == LineDelimiters.Undefined) _lineDelimiter = (LineDelimiters)chars[charCountIndex];
+                            // The line's last field is checked like the others, and the next line
+                            // starts its count anew.
+                            if (toTruncateLenght > 255)
+                            {
+                                MessageBox.Show(null, "Field #" + (fieldNum + 1) + " on Row #" + _listIndexPosition.Count + " will be truncated from " + toTruncateLenght + " to 255 bytes.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            }
+                            toTruncateLenght = 0;
                             _listIndexPosition.Add(fileStream.Position);
 
                             fieldNum = 0;
@@ -312,6 +323,11 @@ namespace DbViewer.Import
 
                     if (!ParseStringOnDelimiter(parseString1, parseString))
                     {
+                        // At the end of the file there is no next line to continue from.
+                        if (parseString == string.Empty && _fileStream.Position >= _fileStream.Length)
+                        {
+                            throw new Exception("ASCII type cannot be determined!");
+                        }
                         string message = "Import error line " + p.ToString() + " \n\"ASCII type cannot be determined!\"\nContinue from next line?";
                         if (MessageBox.Show(message, "Error", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.Cancel)
                         {
@@ -521,8 +537,14 @@ namespace DbViewer.Import
                     conn.Open();
                     sql = sql.TrimEnd(',', ' ') + ");";
                     OleDbCommand cmd = new OleDbCommand(sql, conn);
-                    cmd.ExecuteNonQuery();
-                    conn.Close();
+                    try
+                    {
+                        cmd.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        conn.Close();
+                    }
                 }
 
                 //write values
@@ -749,7 +771,7 @@ namespace DbViewer.Import
         }
         /// <summary>
         /// Always returns exactly one page of rows, padding past the end of the file with blank
-        /// rows.
+        /// rows. A header line is not a row, as in the save.
         /// </summary>
         public override DataTable SupplyPageOfData(int lowerPageBoundary)
         {
@@ -760,9 +782,10 @@ namespace DbViewer.Import
                 col.ColumnName = ColumnsInfo[i].Name;
                 targetTable.Columns.Add(col);
             }
-            for (int i = lowerPageBoundary; i < GetRowsPerPage() + lowerPageBoundary && i < _listIndexPosition.Count; i++)
+            int first = _useFirstRecordsForFieldName ? 1 : 0;
+            for (int i = lowerPageBoundary; i < GetRowsPerPage() + lowerPageBoundary && i + first < _listIndexPosition.Count; i++)
             {
-                targetTable.LoadDataRow(GetRowValues(i), true);
+                targetTable.LoadDataRow(GetRowValues(i + first), true);
             }
             //fill table to PageSize
             while (targetTable.Rows.Count < GetRowsPerPage())
@@ -838,11 +861,10 @@ namespace DbViewer.Import
             table.Rows.Add(row);
             if (_columnsInfo == null)
             {
-                // This path assumes every line has at least _fieldCount fields. A shorter line
-                // makes strs[i] go out of range.
+                // A line with fewer than _fieldCount fields leaves the missing ones empty.
                 for (int i = 0; i < _fieldCount; i++)
                 {
-                    table.Rows[table.Rows.Count - 1][i] = strs[i];
+                    table.Rows[table.Rows.Count - 1][i] = i < strs.Length ? strs[i] : string.Empty;
                 }
             }
             else

@@ -118,7 +118,7 @@ namespace DbViewer.Javascript
                 exefile = exefile.Substring(i + 1);
             }
             args = args.Trim();
-            Process process = new Process();
+            using Process process = new Process();
             process.StartInfo.FileName = args;
             process.StartInfo.Arguments = exefile;
             if (hidden) {
@@ -143,9 +143,12 @@ namespace DbViewer.Javascript
             process.Start();
             if (!wait) return null;
 
-            process.WaitForExit();
+            // Both pipes are read before the wait, so a child with much output never blocks on a
+            // full pipe.
+            System.Threading.Tasks.Task<string> errorRead = process.StandardError.ReadToEndAsync();
             string output = process.StandardOutput.ReadToEnd();
-            string error = process.StandardError.ReadToEnd();
+            string error = errorRead.Result;
+            process.WaitForExit();
 
             if (process.ExitCode != 0) {
                 string errmsg = null;
@@ -218,7 +221,7 @@ namespace DbViewer.Javascript
                 exefile = exefile.Substring(i + 1);
             }
             args = args.Trim();
-            Process process = new Process();
+            using Process process = new Process();
             process.StartInfo.FileName = args;
             process.StartInfo.Arguments = exefile;
             process.StartInfo.UseShellExecute = false;
@@ -610,7 +613,8 @@ namespace DbViewer.Javascript
 
                 memst.Position = 0;
                 try {
-                    return Image.FromStream(memst);
+                    // GDI+ reads the image's stream as long as the image lives, so it gets one of its own.
+                    return Image.FromStream(new MemoryStream(bytes));
                 }
                 catch {
                 }
@@ -920,7 +924,7 @@ namespace DbViewer.Javascript
 
         public static double round(double a, object digits) {
             if (digits == null || digits == Missing.Value || digits == System.Type.Missing) {
-                return (int)(a + 0.5);
+                return Math.Floor(a + 0.5);
             }
             int digs;
             if (digits is double)
@@ -932,11 +936,11 @@ namespace DbViewer.Javascript
             else
                 digs = System.Convert.ToInt32(digits);
             if (digs == 0)
-                return (int)(a + 0.5);
+                return Math.Floor(a + 0.5);
             else if (digs > 0)
-                return (int)(a * pow(10, digs) + 0.5) / pow(10, digs);
+                return Math.Floor(a * pow(10, digs) + 0.5) / pow(10, digs);
             else
-                return (int)(a / pow(10, -digs) + 0.5) * pow(10, -digs);
+                return Math.Floor(a / pow(10, -digs) + 0.5) * pow(10, -digs);
         } // round
 
         public static readonly string NetPath = Path.GetDirectoryName(typeof(int).Assembly.Location);

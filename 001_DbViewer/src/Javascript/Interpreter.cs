@@ -368,12 +368,15 @@ namespace DbViewer.Javascript
         }
         /// <summary>
         /// Puts the outer dimensions before any array suffix the element type already has. An
-        /// element type Int32[] with prefix [2] gives System.Int32[2][].
+        /// element type Int32[] with prefix [2] gives System.Int32[2][]. A generic type's argument
+        /// list is not an array suffix.
         /// </summary>
         private static String CombineArrayTypeName(String topPrefix, Type elementType)
         {
             String elementName = elementType.FullName;
-            int idx = elementName.IndexOf('[');
+            Type innerType = elementType;
+            while (innerType.IsArray) innerType = innerType.GetElementType();
+            int idx = elementType.IsArray ? innerType.FullName.Length : -1;
             if (idx >= 0)
             {
                 return elementName.Substring(0, idx) + topPrefix + elementName.Substring(idx);
@@ -437,7 +440,7 @@ namespace DbViewer.Javascript
         {
             if (str == null)
                 return "\"\"";
-            if (maxLength > 0 && str.Length >= maxLength)
+            if (maxLength > 0 && str.Length > maxLength)
                 str = str.Substring(0, maxLength) + "...";
             return "\"" + str.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\t", "\\t") + "\"";
         }

@@ -40,6 +40,8 @@ namespace RenveZa.RenveZa
                 string userState = "processing monitor";
                 // SendAsync only starts the send; a failure after this point is reported through
                 // the client's completion event, not here, so true means started, not delivered.
+                // The message and the client are released once the send has completed.
+                client.SendCompleted += delegate { email.Dispose(); client.Dispose(); };
                 client.SendAsync(email, userState);
                 SendProcessingInfoEmail = true;
             }

@@ -533,8 +533,9 @@ namespace DPEditor
 		
 		private void Scintilla_HScrollEvent(ScintillaTest.Scintilla Sender)
 		{
-			SClastPos =			SC.GetXOffset();
-			SCCToplastPos = 	SCCTop.GetXOffset();
+			// Horizontal offsets, kept apart from the fields that hold the views' vertical positions.
+			int SClastPos =			SC.GetXOffset();
+			int SCCToplastPos = 	SCCTop.GetXOffset();
 
 			int SCLine = 0;
 			int SCCol =  0;
@@ -598,6 +599,7 @@ namespace DPEditor
 
 		public void setSpaces(bool setting)
 		{
+				spaces = setting;
 				SC.ShowWhiteSpace(setting);
 				SCCLeft.ShowWhiteSpace(setting);
 				SCCTop.ShowWhiteSpace(setting);

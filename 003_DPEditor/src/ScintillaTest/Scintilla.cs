@@ -1091,11 +1091,8 @@ namespace ScintillaTest
 				// 10000-byte file reserves 21000. A zero result raises OutOfMemoryException before
 				// the current text is cleared.
 				long bytes = (long)(f.BaseStream.Length*2.1);
-				// An empty file returns here, which leaves the editor's text, LastWriteDate and
-				// Dirty as they were.
-				if (bytes == 0L)
-					return;
-				if (Win32.User.SendMessage(SciHandle, SCI_RESERVERBUFFER, 0, (nint)bytes) == 0)
+				// An empty file reserves nothing and loads as an empty text.
+				if (bytes != 0L && Win32.User.SendMessage(SciHandle, SCI_RESERVERBUFFER, 0, (nint)bytes) == 0)
 					throw(new OutOfMemoryException());
 
 				// Recorded before the text is replaced, so it reflects the file that was read.
