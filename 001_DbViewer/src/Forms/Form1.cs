@@ -33,11 +33,9 @@ namespace DbViewer.Forms
             InitializeComponent();
             // Mono's DataGridView ends the edit and raises RowLeave where .NET raises RowValidated,
             // but never RowValidated itself: there RowLeave raises it, so edited rows are written back.
-            // A row that a delete has just taken off the end is not there to write.
             if (Type.GetType("Mono.Runtime") != null)
                 dataGridView1.RowLeave += delegate(object sender, DataGridViewCellEventArgs e) {
-                    if (e.RowIndex < CurrentTabPage.Table.RowCount)
-                        typeof(DataGridView).GetMethod("OnRowValidated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dataGridView1, new object[] { e });
+                    typeof(DataGridView).GetMethod("OnRowValidated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dataGridView1, new object[] { e });
                 };
         }
 
@@ -1098,8 +1096,11 @@ namespace DbViewer.Forms
         {
             // The table deletes the row first. The grid's row count is then re-read from the
             // table, since the virtual grid holds no rows of its own.
+            // The row the grid leaves as it shrinks is gone from the table, so it is not validated.
             CurrentTabPage.Table.DeleteRow(e.Row.Index);
+            dataGridView1.RowValidated -= dataGridView1_RowValidated;
             dataGridView1.RowCount = CurrentTabPage.Table.RowCount;
+            dataGridView1.RowValidated += dataGridView1_RowValidated;
             dataGridView1.Refresh();
             this.updateStatusBar();
         }
