@@ -124,7 +124,7 @@ namespace DbViewer.DAL
             //Now fill the data
             for (int i = lowerPageBoundary; i < GetRowsPerPage() + lowerPageBoundary && i < RowCount; i++)
             {
-                pageDataTable.LoadDataRow((object[])_cDBFAPI.GetRowValues(correctindex(i)), true);
+                pageDataTable.LoadDataRow(_cDBFAPI.GetRowValues(correctindex(i)), true);
             }
             // Pads with blank rows so every page has exactly GetRowsPerPage() rows; e.g. 20 loaded
             // rows get 30 blank ones.

@@ -91,7 +91,7 @@ namespace DbViewer.DAL {
             string strDel;
             strDel = "DELETE FROM " + EscapeName(this.SqlTableName) + " WHERE ";
             for (int pkeyIndex = 0; pkeyIndex < pkeys.Length; pkeyIndex++) {
-                pKey = (DataColumn)pkeys[pkeyIndex];
+                pKey = pkeys[pkeyIndex];
                 strDel += "((? = 1 AND " + EscapeName(pKey.ColumnName) + " IS NULL) OR (" + EscapeName(pKey.ColumnName) + " = ?))";
                 if (pkeyIndex != pkeys.Length - 1) {
                     strDel += " AND ";
