@@ -224,7 +224,7 @@ namespace DbViewer.DAL {
             }
 
             RenveZa.Data.DMWTransaction trn = new RenveZa.Data.DMWTransaction(false);
-            OleDbCommandBuilder cmdbLat = new OleDbCommandBuilder(this.getDataAdapter());
+            OleDbCommandBuilder commandBuilder = new OleDbCommandBuilder(this.getDataAdapter());
             try {
                 this.getConnection().Open();
                 // Update writes every pending change in the table, not only rowIndex.
