@@ -35,16 +35,16 @@ namespace DbViewer.DAL
             string sql = "SELECT name FROM sysobjects WHERE xtype = 'U'";
             SqlDataAdapter adapter = new SqlDataAdapter(sql, cnn);
             DataSet tableSet = new DataSet();
-            DataTable trctables = null;
+            DataTable records = null;
             cnn.Open();
 
             adapter.Fill(tableSet, "Records");
             cnn.Close();
-            trctables = tableSet.Tables["Records"];
+            records = tableSet.Tables["Records"];
 
-            for (int i = 0; i < trctables.Rows.Count; i++)
+            for (int i = 0; i < records.Rows.Count; i++)
             {
-                string tableName = Convert.ToString(trctables.Rows[i][0]);
+                string tableName = Convert.ToString(records.Rows[i][0]);
                 tableList.Add(new MSSQLTable(db, tableName));
             }
             return tableList;
@@ -59,8 +59,7 @@ namespace DbViewer.DAL
             {
                 conn.Open();
             }
-            int count = (int)command.ExecuteScalar();
-            return count;
+            return (int)command.ExecuteScalar();
         }
         protected SqlDataAdapter getDataAdapter()
         {
@@ -188,7 +187,7 @@ namespace DbViewer.DAL
             // create the sql statement
             string insertSql = "INSERT INTO " + EscapeName(SqlTableName) + "( ";
             int idx = 0;
-            string paramQuestionString = string.Empty;
+            string parameterString = string.Empty;
             foreach (DataColumn col in this.Columns)
             {
                 if (col.AutoIncrement)
@@ -196,15 +195,15 @@ namespace DbViewer.DAL
                     continue;
                 }
                 insertSql += EscapeName(col.ColumnName) + ", ";
-                paramQuestionString += " @p" + Convert.ToString(idx++) + ",";
+                parameterString += " @p" + Convert.ToString(idx++) + ",";
             }
 
             // Trimming the trailing space exposes the last comma so TrimEnd can remove it. Example
             // result: INSERT INTO [T]( [a], [b]) VALUES( @p0, @p1);
             insertSql = insertSql.Trim();
             insertSql = insertSql.TrimEnd(new char[] { ',' });
-            paramQuestionString = paramQuestionString.TrimEnd(new char[] { ',' });
-            insertSql = insertSql + ") VALUES(" + paramQuestionString + ");";
+            parameterString = parameterString.TrimEnd(new char[] { ',' });
+            insertSql = insertSql + ") VALUES(" + parameterString + ");";
             return insertSql;
         }
 
@@ -418,13 +417,10 @@ namespace DbViewer.DAL
                 _com = this.getConnection().CreateCommand();
                 _com.CommandType = CommandType.Text;
             }
-            string sort = string.Empty;
-            string declareSql = string.Empty;
-            string cSql = null;
+            string orderBySql = string.Empty;
             string sql;
             //Close the current alive Cursor and Deallocate
-            cSql = "CLOSE " + _guidCursorName + " DEALLOCATE " + _guidCursorName + " ";
-            _com.CommandText = cSql;
+            _com.CommandText = "CLOSE " + _guidCursorName + " DEALLOCATE " + _guidCursorName + " ";
             try
             {
                 // Closing a cursor that was never declared fails. The error is ignored so the
@@ -437,15 +433,15 @@ namespace DbViewer.DAL
             //Add sort string
             if (columnIndex > -1)
             {
-                declareSql = " ORDER BY " + EscapeName(this.Columns[columnIndex].ColumnName)
-                    + Convert.ToString(_ascend ? " ASC " : " DESC ");
+                orderBySql = " ORDER BY " + EscapeName(this.Columns[columnIndex].ColumnName)
+                    + (_ascend ? " ASC " : " DESC ");
             }
             //Declare the cursor
             sql = "DECLARE "
                 + _guidCursorName
                 + " CURSOR SCROLL READ_ONLY FOR SELECT * FROM "
                 + EscapeName(this.SqlTableName)
-                + declareSql
+                + orderBySql
                 + "OPEN "
                 + _guidCursorName;
             _com.CommandText = sql;
