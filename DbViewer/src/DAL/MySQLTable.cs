@@ -58,8 +58,7 @@ namespace DbViewer.DAL
             connection.Open();
             try
             {
-                int rowCount = Convert.ToInt32(countCmd.ExecuteScalar());
-                return rowCount;
+                return Convert.ToInt32(countCmd.ExecuteScalar());
             }
             finally
             {
@@ -239,7 +238,7 @@ namespace DbViewer.DAL
         /// </summary>
         override protected string getInsertSql()
         {
-            string columnStr = "INSERT INTO " + EscapeName(SqlTableName) + "( ";
+            string insertSql = "INSERT INTO " + EscapeName(SqlTableName) + "( ";
             int i = 0;
             string parameterStr = string.Empty;
 
@@ -249,16 +248,16 @@ namespace DbViewer.DAL
                 {
                     continue;
                 }
-                columnStr += EscapeName(column.ColumnName) + ", ";
+                insertSql += EscapeName(column.ColumnName) + ", ";
                 parameterStr += " ?p" + Convert.ToString(i++) + ",";
             }
 
-            columnStr = columnStr.Trim();
-            columnStr = columnStr.TrimEnd(',');
+            insertSql = insertSql.Trim();
+            insertSql = insertSql.TrimEnd(',');
             parameterStr = parameterStr.TrimEnd(',');
 
-            columnStr += ") VALUES(" + parameterStr + ");";
-            return columnStr;
+            insertSql += ") VALUES(" + parameterStr + ");";
+            return insertSql;
         }
 
         override protected void createInsertCommand()
