@@ -17,7 +17,6 @@ namespace DbViewer.ToolForms
             if (!string.IsNullOrEmpty(Context.JobFileName))
                 cmd += " \"" + Context.JobFileName + "\" ";
 
-             Hashtable options = new Hashtable();
              this.doProcess(cmd);
         }
     }
