@@ -14,7 +14,7 @@ namespace DbViewer.Import
 	/// </summary>
 	public class ASCIIImporter : Importer
 	{
-		public string test="0";
+		public string createTableSql="0";
 
 		protected string lineDelimiter="\r\n";
 		protected string columnSize="255";
@@ -58,10 +58,8 @@ namespace DbViewer.Import
 				case DbTypes.DBF : 
 					// Only the DBF target is handled; every other type falls through and returns
 					// null.
-					ArrayList arr=fileToArrayList();
-					saveArrayListToDstFileDBF(arr);
-					DBFTable tbl=new DBFTable(dstFileName);
-					return tbl;
+					saveArrayListToDstFileDBF(fileToArrayList());
+					return new DBFTable(dstFileName);
 				case DbTypes.Access:break;
 				case DbTypes.MSSQL:break;
 				case DbTypes.MySQL:break;
@@ -86,8 +84,7 @@ namespace DbViewer.Import
 			{
 				File.Delete(dstFileName);
 			}
-			string dstcstr=String.Format(db.ConnectionString,path);
-			using OleDbConnection conn=new OleDbConnection(dstcstr);
+			using OleDbConnection conn=new OleDbConnection(String.Format(db.ConnectionString,path));
 			conn.Open();
 			string del=getDelimiterASCIICode();
 			for (int i=0;i<arr.Count;i++)
@@ -132,8 +129,8 @@ namespace DbViewer.Import
 			}
 			for (int i=0;i<fieldSize.Count;i++)
 			{
-				int ss=(int)fieldSize[i];
-				str+=fieldName+i.ToString()+" char("+ss.ToString()+")";
+				int size=(int)fieldSize[i];
+				str+=fieldName+i.ToString()+" char("+size.ToString()+")";
 				// The comma is left off after the last column so the field list stays valid.
 				if (fieldSize.Count!=i+1)      str+=", ";
 			}
@@ -151,7 +148,7 @@ namespace DbViewer.Import
 				}
 				cmdInsert.ExecuteNonQuery();
 			}
-			test=str;
+			createTableSql=str;
 			conn.Close();
 		}		
 
