@@ -93,8 +93,7 @@ namespace DbViewer.Import
                 }
                 else
                 {
-                    Char c = (char)_delimiter;
-                    return c.ToString() + "(" + (int)_delimiter + ")";
+                    return ((char)_delimiter).ToString() + "(" + (int)_delimiter + ")";
                 }
             }
         }
@@ -169,8 +168,7 @@ namespace DbViewer.Import
                         {
                             // The header values are taken from row 0 before that row is removed
                             // from the table.
-                            string tmp = _table.Rows[0].ItemArray[i].ToString();
-                            _columnsInfo[i].Name = NormalazieColumnName(tmp, i);
+                            _columnsInfo[i].Name = NormalazieColumnName(_table.Rows[0].ItemArray[i].ToString(), i);
                         }
                         _headerRow = _table.NewRow();
                         _headerRow.ItemArray = (object[])_table.Rows[0].ItemArray.Clone();
@@ -199,8 +197,7 @@ namespace DbViewer.Import
             AsynchProgressBarForm form = new AsynchProgressBarForm("Creating index", (int)fileStream.Length);
 
             object[] param = new object[] { fileStream, dec, form };
-            ParameterizedThreadStart thread = new ParameterizedThreadStart(calculateRowCount);
-            Thread t = new Thread(thread);
+            Thread t = new Thread(new ParameterizedThreadStart(calculateRowCount));
             t.Start(param);
 
             form.ShowDialog(_owner);
@@ -284,8 +281,7 @@ namespace DbViewer.Import
                             //truncate the field
                             if (toTruncateLenght > 255)
                             {
-                                int row = _listIndexPosition.Count;
-                                MessageBox.Show(null, "Field #" + fieldNum + " on Row #" + row + " will be truncated from " + toTruncateLenght + " to 255 bytes.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(null, "Field #" + fieldNum + " on Row #" + _listIndexPosition.Count + " will be truncated from " + toTruncateLenght + " to 255 bytes.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
                             toTruncateLenght = 0;
                         }
@@ -447,8 +443,7 @@ namespace DbViewer.Import
         {
             AsynchProgressBarForm form = new AsynchProgressBarForm("Saving data to file", _listIndexPosition.Count);
             object[] param = new object[] { dstFilePath, listIgnoredFieldsIndexes, isAppend, form };
-            ParameterizedThreadStart thread = new ParameterizedThreadStart(saveDataTableToDstFileDBF);
-            Thread t = new Thread(thread);
+            Thread t = new Thread(new ParameterizedThreadStart(saveDataTableToDstFileDBF));
             t.Start(param);
 
             form.ShowDialog(_owner);
