@@ -262,12 +262,12 @@ namespace DbViewer.Import
                 }
                 if(radioButton3.Checked){ // "Inherit current database structure."
                     Form1 form1 = this.Owner as Form1;
-                    DBFTable _dstTable = form1.CurrentTabPage.Table as DBFTable;
-                    DBFHelper _dstDK = new DBFHelper(_dstTable);
-                    List<ColumnInfo> dstColus = _dstDK.ColumnInfo; // ColumnInfo
+                    DBFTable dstTable = form1.CurrentTabPage.Table as DBFTable;
+                    DBFHelper dstHelper = new DBFHelper(dstTable);
+                    List<ColumnInfo> dstColumns = dstHelper.ColumnInfo; // ColumnInfo
 
                     // parse file
-                    fileParser = new FileParser(_scrFileName, dstColus, this);
+                    fileParser = new FileParser(_scrFileName, dstColumns, this);
 
                     // update ASCII Interactive Importer Form
                     ASCIIInteractiveImporterForm asciiIIform = new ASCIIInteractiveImporterForm(fileParser, false);
@@ -278,23 +278,23 @@ namespace DbViewer.Import
                 if (radioButton4.Checked)
                 { // "Append onto current database."
                     Form1 form1 = this.Owner as Form1;
-                    DBFTable _dstTable = form1.CurrentTabPage.Table as DBFTable;
-                    DBFHelper _dstDK = new DBFHelper(_dstTable);
-                    List<ColumnInfo> dstColus = _dstDK.ColumnInfo; // ColumnInfo
+                    DBFTable dstTable = form1.CurrentTabPage.Table as DBFTable;
+                    DBFHelper dstHelper = new DBFHelper(dstTable);
+                    List<ColumnInfo> dstColumns = dstHelper.ColumnInfo; // ColumnInfo
 
                     // parse file
-                    fileParser = new FileParser(_scrFileName, dstColus, this);
+                    fileParser = new FileParser(_scrFileName, dstColumns, this);
 
                     // close current table; it is opened again even when the save fails.
-                    _dstTable.Close();
+                    dstTable.Close();
                     try
                     {
                         // load file
-                        fileParser.saveDataTableToDstFileDBF(_dstTable.FileName, new List<int>(), true);
+                        fileParser.saveDataTableToDstFileDBF(dstTable.FileName, new List<int>(), true);
                     }
                     finally
                     {
-                        _dstTable.Open();
+                        dstTable.Open();
                     }
 
                     // close
@@ -306,11 +306,11 @@ namespace DbViewer.Import
                     ofileDialog.Filter = "(*.dbf)|*.dbf";
                     if (ofileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        DBFHelper _dstDK = new DBFHelper(ofileDialog.FileName);
-                        List<ColumnInfo> dstColus = _dstDK.ColumnInfo; // ColumnInfo
+                        DBFHelper dstHelper = new DBFHelper(ofileDialog.FileName);
+                        List<ColumnInfo> dstColumns = dstHelper.ColumnInfo; // ColumnInfo
 
                         // parse file
-                        fileParser = new FileParser(_scrFileName, dstColus, this);
+                        fileParser = new FileParser(_scrFileName, dstColumns, this);
 
                         // update ASCII Interactive Importer Form
                         ASCIIInteractiveImporterForm asciiIIform = new ASCIIInteractiveImporterForm(fileParser, false);
