@@ -90,9 +90,9 @@ namespace DbViewer.Forms
         public bool DBIsLoaded()
         {
             TreeNode root = treeView1.Nodes[0];
-            TreeNode n1 = root.Nodes["DBFFilesNode"];
+            TreeNode dbfFilesNode = root.Nodes["DBFFilesNode"];
             // Only opened DBF files count, and database data sources are ignored.
-            if (n1.Nodes.Count > 0) return true;
+            if (dbfFilesNode.Nodes.Count > 0) return true;
             return false;
         }
 
@@ -117,25 +117,25 @@ namespace DbViewer.Forms
         public void AddDBFTable(DataTableTreeNode dtNode, bool setActive)
         {
             TreeNode root = treeView1.Nodes[0];
-            TreeNode n1 = root.Nodes["DBFFilesNode"];
+            TreeNode dbfFilesNode = root.Nodes["DBFFilesNode"];
 
-            bool newFile = false;
-            // newFile is set when a node for the same file name already exists, in which case no
-            // second node is added. The page is still found or opened below.
-            foreach (DataTableTreeNode tmp in n1.Nodes)
+            bool alreadyAdded = false;
+            // alreadyAdded is set when a node for the same file name already exists, in which case
+            // no second node is added. The page is still found or opened below.
+            foreach (DataTableTreeNode node in dbfFilesNode.Nodes)
             {
-                if ((tmp.Table as DBFTable).FileName == (dtNode.Table as DBFTable).FileName)
+                if ((node.Table as DBFTable).FileName == (dtNode.Table as DBFTable).FileName)
                 {
-                    newFile = true;
+                    alreadyAdded = true;
                     break;
                 }
             }
 
-            if (!newFile)
+            if (!alreadyAdded)
             {
-                n1.Nodes.Add(dtNode);
+                dbfFilesNode.Nodes.Add(dtNode);
             }
-            n1.Expand();
+            dbfFilesNode.Expand();
             GetPageForDataTable(dtNode, setActive);
         }
 
