@@ -304,14 +304,14 @@ namespace DbViewer.Forms
         private void refreshToolbarButtons()
         {
             DataTableTabPage dtPage = (DataTableTabPage)tabControl1.SelectedTab;
-            bool enabled = true;
+            bool toolsDisabled = true;
             if (dtPage != null)
             {
                 if (dtPage.Table.TableStatus == TableStatus.Normal)
                 {
                     if (dtPage.Table.CanBeProcessedWithTools())
                     {
-                        enabled = false;
+                        toolsDisabled = false;
                     }
                 }
             }
@@ -321,10 +321,10 @@ namespace DbViewer.Forms
             for (int i = 1; i < toolStrip1.Items.Count; i++)
             {
                 ToolStripItem item = toolStrip1.Items[i];
-                // In this method "enabled" is inverted. Tool buttons come out enabled only when
-                // the selected table is Normal and CanBeProcessedWithTools returns true. Names in
-                // notImplementedToolButtons are always disabled.
-                bool newEnabled = !enabled;
+                // Tool buttons come out enabled only when the selected table is Normal and
+                // CanBeProcessedWithTools returns true. Names in notImplementedToolButtons are
+                // always disabled.
+                bool newEnabled = !toolsDisabled;
                 if (Array.BinarySearch(notImplementedToolButtons, item.Name) >= 0)
                 {
                     newEnabled = false;
@@ -687,16 +687,16 @@ namespace DbViewer.Forms
             {
                 dtPage = tabControl1.SelectedTab as DataTableTabPage;
             }
-            // This uses the same inverted rule as refreshToolbarButtons. Menu items are enabled
+            // This uses the same rule as refreshToolbarButtons. Menu items are enabled
             // only for a Normal table that CanBeProcessedWithTools.
-            bool enabled = true;
+            bool toolsDisabled = true;
             if (dtPage != null)
             {
                 if (dtPage.Table.TableStatus == TableStatus.Normal)
                 {
                     if (dtPage.Table.CanBeProcessedWithTools())
                     {
-                        enabled = false;
+                        toolsDisabled = false;
                     }
                 }
             }
@@ -706,7 +706,7 @@ namespace DbViewer.Forms
                 if (item is ToolStripMenuItem)
                 {
                     ToolStripMenuItem menuItem = item as ToolStripMenuItem;
-                    bool newEnabled = !enabled;
+                    bool newEnabled = !toolsDisabled;
                     if (Array.BinarySearch(notImplementedToolMenuItems, menuItem.Name) >= 0)
                     {
                         newEnabled = false;
