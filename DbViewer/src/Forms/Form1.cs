@@ -57,7 +57,7 @@ namespace DbViewer.Forms
                 DataTableTabPage dtPage = tabControl1.SelectedTab as DataTableTabPage;
                 if (dtPage != null)
                 {
-                    fileName = ((dtPage.Table as DBFTable).FileName);
+                    fileName = (dtPage.Table as DBFTable).FileName;
                 }
                 return fileName;
             }

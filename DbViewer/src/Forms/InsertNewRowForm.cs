@@ -104,7 +104,7 @@ namespace DbViewer.Forms
             for( int i = 0; i < panelFields.Controls.Count; i += 2)
             {                
                 Label label = panelFields.Controls[i] as Label;
-                Control cntrl = panelFields.Controls[i+1] as Control;
+                Control cntrl = panelFields.Controls[i+1];
                 
                 if (getNewColumn)
                 {
