@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DbViewer.DAL;
-using DbViewer;
 using RenveZa.Data;
 
 namespace DbViewer
@@ -40,11 +39,10 @@ namespace DbViewer
             DMWTransaction t = new DMWTransaction(false);
             try
             {
-                                    System.Collections.ArrayList AllTables = db.GetTables();
-                                    foreach (DAL.Table table in AllTables)
-                                    {
-                                        Nodes.Add(new DataTableTreeNode(table));
-                                    }
+                foreach (DAL.Table table in db.GetTables())
+                {
+                    Nodes.Add(new DataTableTreeNode(table));
+                }
                 connected = true;
                 t.Status = true;
             }
