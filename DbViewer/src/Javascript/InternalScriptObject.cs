@@ -106,21 +106,21 @@ namespace DbViewer.Javascript
         /// <returns>output string</returns>
         private static string runInternal(string program, bool wait, bool hidden) {
             program = program + "";
-            string exefile = program;
-            int i = exefile.IndexOf(" ");
-            string args;
+            string arguments = program;
+            int i = arguments.IndexOf(" ");
+            string exefile;
             if (i < 0) {
-                args = exefile;
-                exefile = "";
+                exefile = arguments;
+                arguments = "";
             }
             else {
-                args = exefile.Substring(0, i);
-                exefile = exefile.Substring(i + 1);
+                exefile = arguments.Substring(0, i);
+                arguments = arguments.Substring(i + 1);
             }
-            args = args.Trim();
+            exefile = exefile.Trim();
             using Process process = new Process();
-            process.StartInfo.FileName = args;
-            process.StartInfo.Arguments = exefile;
+            process.StartInfo.FileName = exefile;
+            process.StartInfo.Arguments = arguments;
             if (hidden) {
                 process.StartInfo.UseShellExecute = false;
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
@@ -209,21 +209,21 @@ namespace DbViewer.Javascript
         /// <param name="program">Command line: part 1 is exe file, part 2 is command line arguments.</param>
         public static void runshow(string program) {
             program = program + "";
-            string exefile = program;
-            int i = exefile.IndexOf(" ");
-            string args;
+            string arguments = program;
+            int i = arguments.IndexOf(" ");
+            string exefile;
             if (i < 0) {
-                args = exefile;
-                exefile = "";
+                exefile = arguments;
+                arguments = "";
             }
             else {
-                args = exefile.Substring(0, i);
-                exefile = exefile.Substring(i + 1);
+                exefile = arguments.Substring(0, i);
+                arguments = arguments.Substring(i + 1);
             }
-            args = args.Trim();
+            exefile = exefile.Trim();
             using Process process = new Process();
-            process.StartInfo.FileName = args;
-            process.StartInfo.Arguments = exefile;
+            process.StartInfo.FileName = exefile;
+            process.StartInfo.Arguments = arguments;
             process.StartInfo.UseShellExecute = false;
             process.StartInfo.RedirectStandardOutput = false;
             process.StartInfo.RedirectStandardError = false;
