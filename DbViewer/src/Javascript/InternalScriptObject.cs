@@ -28,7 +28,7 @@ namespace DbViewer.Javascript
         /// <param name="scope">Parent scope</param>
         /// <param name="consoleInterpreter">ConsoleInterpreter instance</param>
         internal InternalScriptObject(GlobalScope scope, ConsoleInterpreter consoleInterpreter)
-            : base(scope, ((Microsoft.JScript.ScriptObject)scope).engine)
+            : base(scope, scope.engine)
         {
             _consoleInterpreter = consoleInterpreter;
         }
@@ -160,10 +160,10 @@ namespace DbViewer.Javascript
                 }
 
                 if (errmsg != null) {
-                    throw new Exception("" + program + Environment.NewLine + errmsg + Environment.NewLine + output + " " + error);
+                    throw new Exception(program + Environment.NewLine + errmsg + Environment.NewLine + output + " " + error);
                 }
                 else {
-                    throw new Exception("" + program + Environment.NewLine + output + " " + error);
+                    throw new Exception(program + Environment.NewLine + output + " " + error);
                 }
             }
 
@@ -239,8 +239,7 @@ namespace DbViewer.Javascript
         /// <param name="filename">text file name</param>
         /// <returns>text from the specified file</returns>
         public static string fileText(string filename) {
-            byte[] bytes = fileBytes(filename);
-            return detectText(bytes);
+            return detectText(fileBytes(filename));
         }
 
         /// <summary>
@@ -571,7 +570,7 @@ namespace DbViewer.Javascript
                 bool isFile = false;
                 string filename = from + "";
                 try {
-                    string p = Path.Combine(filename, "aaa");
+                    Path.Combine(filename, "aaa");
                     isFile = true;
                 }
                 catch {
@@ -732,9 +731,9 @@ namespace DbViewer.Javascript
                         }
                         IFormatter formatter;
                         if (isText)
-                            formatter = (IFormatter)new SoapFormatter();
+                            formatter = new SoapFormatter();
                         else
-                            formatter = (IFormatter)new BinaryFormatter();
+                            formatter = new BinaryFormatter();
                         formatter.Serialize(memstream, obj);
                     }
                     catch (Exception ex) {
