@@ -161,7 +161,7 @@ namespace DbViewer.Javascript
         }
         private void NotUsed()
         {
-            Type[] dependancies = new Type[]
+            Type[] dependencies = new Type[]
 			{
 				typeof(ADODB.Connection),
 				typeof(System.Drawing.Graphics),
@@ -259,14 +259,14 @@ namespace DbViewer.Javascript
                     for (int i = 0; i < array.Rank; i++)
                     {
                         int lower = array.GetLowerBound(i);
-                        int uppper = array.GetUpperBound(i);
+                        int upper = array.GetUpperBound(i);
                         ret.Append("[");
                         if (lower != 0)
                         {
                             ret.Append(lower);
                             ret.Append("..");
                         }
-                        ret.Append(uppper);
+                        ret.Append(upper);
                         ret.Append("]");
                     }
                     return CombineArrayTypeName(ret.ToString(), array.GetType().GetElementType());
@@ -469,9 +469,9 @@ namespace DbViewer.Javascript
                     if (!args[i].StartsWith("//"))
                         dropFiles.Add(InternalScriptObject.fileText(args[i]));
                 }
-                foreach (string fileName in dropFiles)
+                foreach (string fileText in dropFiles)
                 {
-                    this.Eval(fileName);
+                    this.Eval(fileText);
                 }
             }
             return false;
