@@ -107,8 +107,7 @@ namespace DbViewer.CustomToolsForm
                     // lastIndex was taken before the new prompt was added, so Lines[lastIndex] is
                     // still the line just entered.
                     textBoxConsole.AppendText("\r\n>");
-                    string tmpCode = textBoxConsole.Lines[lastIndex].TrimStart('>');
-                    Execute(tmpCode);
+                    Execute(textBoxConsole.Lines[lastIndex].TrimStart('>'));
                 }
                 else
                 {
