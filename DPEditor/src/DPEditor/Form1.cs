@@ -155,9 +155,9 @@ namespace DPEditor
 			tab.Tag = child;
 			child.SetChildTab(tab);
 			child.SetStatusBar(statusPanel);
-			child.SetLinesStatusBar(linePanel);
+			child.SetLineStatusBar(linePanel);
 			child.SetColStatusBar(colPanel);
-			child.SetLineStatusBar(linesPanel);
+			child.SetLinesStatusBar(linesPanel);
 			child.Load += new EventHandler(this.child_Load);
 			current = child;
 			tabControl1.TabPages.Add(tab);

@@ -20,10 +20,10 @@ namespace DPEditor
 		public  ScintillaTest.Scintilla SCCTop;
 
 		public	bool ScintillaLoaded = false;
-		System.Windows.Forms.StatusBarPanel MainBarPanel2;
-		System.Windows.Forms.StatusBarPanel MainBarPanel1;
-		System.Windows.Forms.StatusBarPanel MainBarPanel3;
-		System.Windows.Forms.StatusBarPanel MainBarPanel4;
+		System.Windows.Forms.StatusBarPanel statusPanel;
+		System.Windows.Forms.StatusBarPanel linePanel;
+		System.Windows.Forms.StatusBarPanel linesPanel;
+		System.Windows.Forms.StatusBarPanel colPanel;
 
 		bool OpenType = true;
 		bool isCursorChange = false;
@@ -65,28 +65,28 @@ namespace DPEditor
 
 		public void SetStatusBar(StatusBarPanel SB)
 		{
-			MainBarPanel2 = SB;
+			statusPanel = SB;
 		}
 
 		/// <summary>
 		/// The panel set here shows the total line count, not the cursor line.
 		/// </summary>
-		public void SetLineStatusBar(StatusBarPanel SB)
+		public void SetLinesStatusBar(StatusBarPanel SB)
 		{
-			MainBarPanel3 = SB;
+			linesPanel = SB;
 		}
 
 		public void SetColStatusBar(StatusBarPanel SB)
 		{
-			MainBarPanel4 = SB;
+			colPanel = SB;
 		}
 
 		/// <summary>
 		/// The panel set here shows the cursor line.
 		/// </summary>
-		public void SetLinesStatusBar(StatusBarPanel SB)
+		public void SetLineStatusBar(StatusBarPanel SB)
 		{
-			MainBarPanel1 = SB;
+			linePanel = SB;
 		}
 
 		
@@ -283,18 +283,18 @@ namespace DPEditor
 			try
 			{
 				if (SC.Dirty)
-					MainBarPanel2.Text = "Unsaved document";
+					statusPanel.Text = "Unsaved document";
 				else 
-					MainBarPanel2.Text = "Document Saved";
+					statusPanel.Text = "Document Saved";
 																			
-				MainBarPanel3.Text = "Lines: " + (SC.GetLineCount()).ToString();
+				linesPanel.Text = "Lines: " + (SC.GetLineCount()).ToString();
 																													
 				int ln;
 				int col;
 				SC.GetCursorPos(out ln, out col);
 																			
-				MainBarPanel1.Text = "ln: " + ln;
-				MainBarPanel4.Text = "Col: " + col;
+				linePanel.Text = "ln: " + ln;
+				colPanel.Text = "Col: " + col;
 			}
 			catch
 			{}
