@@ -339,29 +339,27 @@ namespace DPEditor
 				MainForm.setMenuEnabled(false);
 		}
 
-		public String getStingLine(int lineCount)
+		public String getStringLine(int line)
 		{
-			string s = SC.GetLine(lineCount).ToString();
-			return s;
+			return SC.GetLine(line).ToString();
 		}
 
 		public String[] getFullString()
 		{
-			int Number = getLineNumber();
+			int lineCount = getLineNumber();
 			// One entry per line, indexed 0 to GetLineCount() - 1.
-			String[] sbNewTemp = new String[Number];
+			String[] lines = new String[lineCount];
 
 			// initialize sentense string
-			for (int i = 0; i < Number; i++)
-				sbNewTemp[i] = getStingLine(i);
+			for (int i = 0; i < lineCount; i++)
+				lines[i] = getStringLine(i);
 
-			return sbNewTemp;
+			return lines;
 		}
 
 		public int getLineNumber()
 		{
-			int lineNumber = SC.GetLineCount();
-			return lineNumber;
+			return SC.GetLineCount();
 		}
 
 		public void SetOpenType(bool OpenType)
@@ -525,7 +523,7 @@ namespace DPEditor
 			// The line difference is applied as a relative scroll to the other view. If SC is at
 			// line 120 and the left view at 100, the left view scrolls by 20. Any sender not named
 			// "SC" is the left view, since only SC and SCCLeft subscribe.
-			if (Sender.Name.ToString() == "SC")
+			if (Sender.Name == "SC")
 				SCCLeft.Scroll(0, SCLine -SCCLine);
 			else
 				SC.Scroll(0, SCCLine - SCLine);
@@ -533,26 +531,26 @@ namespace DPEditor
 		
 		private void Scintilla_HScrollEvent(ScintillaTest.Scintilla Sender)
 		{
-			// Horizontal offsets, kept apart from the fields that hold the views' vertical positions.
-			int SClastPos =			SC.GetXOffset();
-			int SCCToplastPos = 	SCCTop.GetXOffset();
+			// Horizontal offsets of both views.
+			int SCXOffset =			SC.GetXOffset();
+			int SCCTopXOffset = 	SCCTop.GetXOffset();
 
 			int SCLine = 0;
 			int SCCol =  0;
 
-			SC.GetRowColumn(SClastPos, out SCLine, out SCCol);
+			SC.GetRowColumn(SCXOffset, out SCLine, out SCCol);
 			
 			int SCCLine	=	0;
 			int SCCCol	=	0;
 
-			SCCTop.GetRowColumn(SCCToplastPos, out SCCLine, out SCCCol);
+			SCCTop.GetRowColumn(SCCTopXOffset, out SCCLine, out SCCCol);
 
 			// The horizontal offset is copied directly from the view that scrolled to the other
 			// one.
-			if (Sender.Name.ToString() == "SC")
-				SCCTop.SetXOffset(SClastPos);
+			if (Sender.Name == "SC")
+				SCCTop.SetXOffset(SCXOffset);
 			else
-				SC.SetXOffset(SCCToplastPos);
+				SC.SetXOffset(SCCTopXOffset);
 		}
 
 		/// <summary>
@@ -612,8 +610,7 @@ namespace DPEditor
 
 		public int getCursorPos()
 		{
-			int position = SC.GetPosition();
-			return position;
+			return SC.GetPosition();
 		}
 
 		public bool getCanUndo()
