@@ -909,7 +909,7 @@ namespace ScintillaTest
 		   ScintillaTextChangedDelegate = null;
 		   // The window is created 50 pixels narrower and shorter than requested. ScintillaResize
 		   // applies the same reduction.
-		   SciHandle = (nint)Win32.User.CreateWindowEx(512, "Scintilla", "TEST", 0x50000000+0x00200000+0x00100000, X, Y, Width-50, Height-50, ParentHwnd, 0, Instance, 0);
+		   SciHandle = Win32.User.CreateWindowEx(512, "Scintilla", "TEST", 0x50000000+0x00200000+0x00100000, X, Y, Width-50, Height-50, ParentHwnd, 0, Instance, 0);
 		   // Runs while the document is still empty, so the restyling in SetFont covers zero
 		   // characters here.
 		   SetFont("Courier");
@@ -1077,8 +1077,7 @@ namespace ScintillaTest
 		{
 			// The +1 leaves room for the terminating null. The caller's builder needs at least
 			// this capacity, because the marshaler sizes the native buffer from it.
-			uint length = (uint)(GetTextLength()+1);
-			SendMessage(SciHandle, SCI_GETTEXT, length, sb);
+			SendMessage(SciHandle, SCI_GETTEXT, (uint)(GetTextLength()+1), sb);
 		}
 
 
@@ -1280,7 +1279,7 @@ namespace ScintillaTest
 				// The LParam zero test above keeps a null pointer away from PtrToStructure. The
 				// hwndFrom comparison drops notifications sent by other child windows.
 				NMHDR nm = (NMHDR)Marshal.PtrToStructure(m.LParam, typeof(NMHDR));
-				if ((nint)nm.hwndFrom == SciHandle)
+				if (nm.hwndFrom == SciHandle)
 				{
 						switch(nm.code)
 						{
@@ -1324,9 +1323,9 @@ namespace ScintillaTest
 								break;
 
 							case SCN_ERROR:
-								// A modifiers value of 1, equal to SCN_OUTOFMEMORY, throws from
-								// inside the host's message handling.
-								if (nm.modifiers == 1)
+								// A modifiers value of SCN_OUTOFMEMORY throws from inside the
+								// host's message handling.
+								if (nm.modifiers == SCN_OUTOFMEMORY)
 									throw(new OutOfMemoryException());
 								break;
 
