@@ -949,39 +949,39 @@ namespace ScintillaTest
 		public void ScrollTo(int Pos, int Gap)
 		{
 			// A Pos at or past the document length does nothing.
-			int pp = Win32.User.SendMessage(SciHandle, SCI_GETLENGTH, 0, (nint)0);
-			if (Pos < pp)
+			int length = Win32.User.SendMessage(SciHandle, SCI_GETLENGTH, 0, (nint)0);
+			if (Pos < length)
 			{
-				int pos1 = Win32.User.SendMessage(SciHandle, SCI_LINEFROMPOSITION, Pos, (nint)0);
-				int pos2, pos0;
-				int vv = Win32.User.SendMessage(SciHandle, SCI_GETFIRSTVISIBLELINE, 0, (nint)0);
+				int line = Win32.User.SendMessage(SciHandle, SCI_LINEFROMPOSITION, Pos, (nint)0);
+				int lastVisiblePos, visiblePos;
+				int firstLine = Win32.User.SendMessage(SciHandle, SCI_GETFIRSTVISIBLELINE, 0, (nint)0);
 				// First scrolls vertically so that Pos's line becomes the first visible line. With
 				// Pos on line 120 and line 100 at the top, this scrolls down 20 lines.
-				Scroll(0, pos1-vv);
+				Scroll(0, line-firstLine);
 				// Then scrolls one column at a time until the position at the left edge reaches
 				// Pos. Each loop stops when a scroll no longer changes that position, which ends
 				// it at the horizontal limit.
 				if (GetVisiblePosition(Gap) > Pos)
 				{
-					pos0 = GetVisiblePosition(Gap);
-					while (pos0 > Pos)
+					visiblePos = GetVisiblePosition(Gap);
+					while (visiblePos > Pos)
 					{
 						Scroll(-1, 0);
-						pos2 = pos0;
-						pos0 = GetVisiblePosition(Gap);
-						if (pos0 == pos2)
+						lastVisiblePos = visiblePos;
+						visiblePos = GetVisiblePosition(Gap);
+						if (visiblePos == lastVisiblePos)
 							break;
 					}
 				}
 				else
 				{
-					pos0 = GetVisiblePosition(Gap);
+					visiblePos = GetVisiblePosition(Gap);
 					while (GetVisiblePosition(Gap) < Pos)
 					{
 						Scroll(1, 0);
-						pos2 = pos0;
-						pos0 = GetVisiblePosition(Gap);
-						if (pos0 == pos2)
+						lastVisiblePos = visiblePos;
+						visiblePos = GetVisiblePosition(Gap);
+						if (visiblePos == lastVisiblePos)
 							break;
 					}
 				}
@@ -1057,9 +1057,9 @@ namespace ScintillaTest
 			Win32.User.SendMessage(SciHandle, SCI_SETSTYLING, GetTextLength(), (nint)0);
 		}
 
-		public void SetMarginWidthN(int MargoNumber, int Width)
+		public void SetMarginWidthN(int MarginNumber, int Width)
 		{
-			Win32.User.SendMessage(SciHandle, SCI_SETMARGINWIDTHN, MargoNumber, (nint)Width);
+			Win32.User.SendMessage(SciHandle, SCI_SETMARGINWIDTHN, MarginNumber, (nint)Width);
 		}
 
 		public int GetTextLength()
