@@ -13,8 +13,7 @@ namespace RenveZa.Collection
             Array all = Enum.GetValues(enumType);
             foreach (object item in all)
             {
-                Part part = new Part(Enum.GetName(enumType,item), item);
-                container.Add(part);
+                container.Add(new Part(Enum.GetName(enumType,item), item));
             }
             return container;
         }

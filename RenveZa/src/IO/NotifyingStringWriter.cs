@@ -39,8 +39,7 @@ namespace RenveZa.IO
         {
             // Handlers run before the text reaches the buffer, so the buffer does not yet hold
             // this value while they run.
-            WriteOccursEventArgs handlerArgs = new WriteOccursEventArgs(value,false);
-            onWriteOccurs(handlerArgs);
+            onWriteOccurs(new WriteOccursEventArgs(value,false));
             base.Write(value);
         }
         /// <summary>
@@ -48,16 +47,14 @@ namespace RenveZa.IO
         /// </summary>
         public override void WriteLine(string value)
         {
-            WriteOccursEventArgs handlerArgs = new WriteOccursEventArgs(value,true);
-            onWriteOccurs(handlerArgs);
+            onWriteOccurs(new WriteOccursEventArgs(value,true));
             base.WriteLine(value);
         }
         public override void WriteLine()
         {
             // The parameterless overload reports an empty string flagged as a new line, so
             // handlers still see blank lines.
-            WriteOccursEventArgs handlerArgs = new WriteOccursEventArgs("",true);
-            onWriteOccurs(handlerArgs);
+            onWriteOccurs(new WriteOccursEventArgs("",true));
             base.WriteLine();
         }
     }
