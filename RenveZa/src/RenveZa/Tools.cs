@@ -9,7 +9,7 @@ namespace RenveZa.RenveZa
     {
         public static bool SendProcessingInfoEmail(Hashtable sectionsInfo, string app_name)
         {
-            bool SendProcessingInfoEmail = false;
+            bool started = false;
             try
             {
                 string SmtpServer = ConfigurationSettings.AppSettings["SmtpServer"];
@@ -43,12 +43,12 @@ namespace RenveZa.RenveZa
                 // The message and the client are released once the send has completed.
                 client.SendCompleted += delegate { email.Dispose(); client.Dispose(); };
                 client.SendAsync(email, userState);
-                SendProcessingInfoEmail = true;
+                started = true;
             }
             catch
             {
             }
-            return SendProcessingInfoEmail;
+            return started;
         }
     }
 }
