@@ -57,7 +57,7 @@ namespace DbViewer.Tests
             File.WriteAllText(path, "NAME\tAGE\r\nAnn\t30\r\nBob\t41\r\n");
             newChildForm child = Open(path);
             Assert.Equal(path, child.GetFilePath());
-            Assert.Equal(4, child.getLineNumber());
+            Assert.Equal(4, child.getLineCount());
 
             child.SaveFile(copy);
             Assert.Equal(File.ReadAllText(path), File.ReadAllText(copy));

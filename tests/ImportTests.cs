@@ -105,7 +105,7 @@ namespace DbViewer.Tests
         /// <summary>The mode form with the source chosen and one mode picked, then its OK pressed.</summary>
         private static ASCIIToDBFModeForm RunMode(string src, int mode, Form owner)
         {
-            ASCIIToDBFModeForm form = new ASCIIToDBFModeForm { ScrFileName = src, Owner = owner };
+            ASCIIToDBFModeForm form = new ASCIIToDBFModeForm { SrcFileName = src, Owner = owner };
             BindingFlags nonPublic = BindingFlags.NonPublic | BindingFlags.Instance;
             for (int i = 1; i <= 5; i++)
                 ((RadioButton)typeof(ASCIIToDBFModeForm).GetField("radioButton" + i, nonPublic).GetValue(form)).Checked = i == mode;

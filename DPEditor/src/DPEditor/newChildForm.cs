@@ -346,7 +346,7 @@ namespace DPEditor
 
 		public String[] getFullString()
 		{
-			int lineCount = getLineNumber();
+			int lineCount = getLineCount();
 			// One entry per line, indexed 0 to GetLineCount() - 1.
 			String[] lines = new String[lineCount];
 
@@ -357,7 +357,7 @@ namespace DPEditor
 			return lines;
 		}
 
-		public int getLineNumber()
+		public int getLineCount()
 		{
 			return SC.GetLineCount();
 		}

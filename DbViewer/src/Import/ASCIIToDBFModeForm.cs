@@ -22,7 +22,7 @@ namespace DbViewer.Import
         private Label label1;
         private OpenFileDialog openFileDialog1;
 
-        protected string _scrFileName;
+        protected string _srcFileName;
         private string _dstFileName = null;
 
         protected override void Dispose(bool disposing)
@@ -181,10 +181,10 @@ namespace DbViewer.Import
             InitializeComponent();
         }
 
-        public string ScrFileName
+        public string SrcFileName
         {
-            get { return _scrFileName; }
-            set { _scrFileName = value; }
+            get { return _srcFileName; }
+            set { _srcFileName = value; }
         }
 
         public string DstFileName
@@ -212,7 +212,7 @@ namespace DbViewer.Import
             openFileDialog1.Filter = "ASCII File  (*.txt)|*.txt|All files (*.*)|*.*";
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                _scrFileName = openFileDialog1.FileName;
+                _srcFileName = openFileDialog1.FileName;
 
                 // Assumes the owner is a Form1; with any other owner, form1 is null and this line
                 // throws.
@@ -240,7 +240,7 @@ namespace DbViewer.Import
             try
             {
                 if(radioButton1.Checked){ // "Use the Intractive Importer."
-                    fileParser = new FileParser(_scrFileName, this);
+                    fileParser = new FileParser(_srcFileName, this);
                     ASCIIInteractiveImporterForm asciiIIform = new ASCIIInteractiveImporterForm(fileParser, true);
                     if (asciiIIform.ShowDialog(this) == DialogResult.OK)
                     {
@@ -252,7 +252,7 @@ namespace DbViewer.Import
                     return;
                 }
                 if(radioButton2.Checked){ // "Manually enter."
-                    ManuallyEnterForm manuForm = new ManuallyEnterForm(_scrFileName);
+                    ManuallyEnterForm manuForm = new ManuallyEnterForm(_srcFileName);
                     if (manuForm.ShowDialog(this) == DialogResult.OK)
                     {
                         _dstFileName = manuForm.DstFileName;
@@ -267,7 +267,7 @@ namespace DbViewer.Import
                     List<ColumnInfo> dstColumns = dstHelper.ColumnInfo; // ColumnInfo
 
                     // parse file
-                    fileParser = new FileParser(_scrFileName, dstColumns, this);
+                    fileParser = new FileParser(_srcFileName, dstColumns, this);
 
                     // update ASCII Interactive Importer Form
                     ASCIIInteractiveImporterForm asciiIIform = new ASCIIInteractiveImporterForm(fileParser, false);
@@ -283,7 +283,7 @@ namespace DbViewer.Import
                     List<ColumnInfo> dstColumns = dstHelper.ColumnInfo; // ColumnInfo
 
                     // parse file
-                    fileParser = new FileParser(_scrFileName, dstColumns, this);
+                    fileParser = new FileParser(_srcFileName, dstColumns, this);
 
                     // close current table; it is opened again even when the save fails.
                     dstTable.Close();
@@ -310,7 +310,7 @@ namespace DbViewer.Import
                         List<ColumnInfo> dstColumns = dstHelper.ColumnInfo; // ColumnInfo
 
                         // parse file
-                        fileParser = new FileParser(_scrFileName, dstColumns, this);
+                        fileParser = new FileParser(_srcFileName, dstColumns, this);
 
                         // update ASCII Interactive Importer Form
                         ASCIIInteractiveImporterForm asciiIIform = new ASCIIInteractiveImporterForm(fileParser, false);
