@@ -62,7 +62,7 @@ namespace ScintillaTest
 				// native calls while no window exists.
 				if(_Dirty == false && (int)SciHandle > 0)
 				{
-					Win32.User.SendMessage(SciHandle, SCI_SETSAVEPOINT, 0, (nint)0);
+					Win32.User.SendMessage(SciHandle, SCI_SETSAVEPOINT, 0, 0);
 					EmptyUndoBuffer();
 				}
 			}
@@ -177,12 +177,12 @@ namespace ScintillaTest
 
 		public int GetDocHandler()
 		{
-			return Win32.User.SendMessage(SciHandle, SCI_GETDOCPOINTER, 0, (nint)0);
+			return Win32.User.SendMessage(SciHandle, SCI_GETDOCPOINTER, 0, 0);
 		}
 
 		public void SetDocHandler(int Handle)
 		{
-			Win32.User.SendMessage(SciHandle, SCI_SETDOCPOINTER, 0, (nint)Handle);
+			Win32.User.SendMessage(SciHandle, SCI_SETDOCPOINTER, 0, Handle);
 		}
 			
 		/// <summary>
@@ -915,7 +915,7 @@ namespace ScintillaTest
 		   SetFont("Courier");
 		   // The key code sits in the low word and the modifiers in the high word. 'W' (0x57) with
 		   // SCMOD_CTRL << 16 (0x20000) gives 0x20057, which removes the Ctrl+W binding.
-		   Win32.User.SendMessage(SciHandle, SCI_CLEARCMDKEY, 'W' | (SCMOD_CTRL << 16), (nint)0);
+		   Win32.User.SendMessage(SciHandle, SCI_CLEARCMDKEY, 'W' | (SCMOD_CTRL << 16), 0);
 
 		}
 
@@ -931,30 +931,30 @@ namespace ScintillaTest
 		{
 			// SCI_SETFOCUS sets the editor's internal focus state, and SCI_GRABFOCUS gives its
 			// window keyboard focus.
-			Win32.User.SendMessage(SciHandle, SCI_SETFOCUS, 1, (nint)0);
-			Win32.User.SendMessage(SciHandle, SCI_GRABFOCUS, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_SETFOCUS, 1, 0);
+			Win32.User.SendMessage(SciHandle, SCI_GRABFOCUS, 0, 0);
 		}
 
 		public void GotoPosition(int Pos)
 		{
-			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, Pos, (nint)Pos);
+			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, Pos, Pos);
 		}
 
 		public void Scroll(int XSize, int YSize)
 		{
 			// XSize counts columns and YSize counts lines, either of which may be negative.
-			Win32.User.SendMessage(SciHandle, SCI_LINESCROLL, XSize, (nint)YSize);
+			Win32.User.SendMessage(SciHandle, SCI_LINESCROLL, XSize, YSize);
 		}
 
 		public void ScrollTo(int Pos, int Gap)
 		{
 			// A Pos at or past the document length does nothing.
-			int length = Win32.User.SendMessage(SciHandle, SCI_GETLENGTH, 0, (nint)0);
+			int length = Win32.User.SendMessage(SciHandle, SCI_GETLENGTH, 0, 0);
 			if (Pos < length)
 			{
-				int line = Win32.User.SendMessage(SciHandle, SCI_LINEFROMPOSITION, Pos, (nint)0);
+				int line = Win32.User.SendMessage(SciHandle, SCI_LINEFROMPOSITION, Pos, 0);
 				int lastVisiblePos, visiblePos;
-				int firstLine = Win32.User.SendMessage(SciHandle, SCI_GETFIRSTVISIBLELINE, 0, (nint)0);
+				int firstLine = Win32.User.SendMessage(SciHandle, SCI_GETFIRSTVISIBLELINE, 0, 0);
 				// First scrolls vertically so that Pos's line becomes the first visible line. With
 				// Pos on line 120 and line 100 at the top, this scrolls down 20 lines.
 				Scroll(0, line-firstLine);
@@ -993,31 +993,31 @@ namespace ScintillaTest
 		public void GetRowColumn(int Pos, out int Row, out int Column)
 		{
 			// Row is 1-based, while Column stays 0-based.
-			Row = 1+Win32.User.SendMessage(SciHandle, SCI_LINEFROMPOSITION, Pos, (nint)0);
-			Column = Win32.User.SendMessage(SciHandle, SCI_GETCOLUMN, Pos, (nint)0);
+			Row = 1+Win32.User.SendMessage(SciHandle, SCI_LINEFROMPOSITION, Pos, 0);
+			Column = Win32.User.SendMessage(SciHandle, SCI_GETCOLUMN, Pos, 0);
 		}
 
 		public int GetPosition()
 		{
 			// 1-based: a caret at document start gives 1.
-			return 1+Win32.User.SendMessage(SciHandle, SCI_GETCURRENTPOS, 0, (nint)0);
+			return 1+Win32.User.SendMessage(SciHandle, SCI_GETCURRENTPOS, 0, 0);
 		}
 
 		public int GetXOffset()
 		{
-			return Win32.User.SendMessage(SciHandle, SCI_GETXOFFSET, 0, (nint)0);
+			return Win32.User.SendMessage(SciHandle, SCI_GETXOFFSET, 0, 0);
 		}
 
 		public void SetXOffset(int offset)
 		{
-			Win32.User.SendMessage(SciHandle, SCI_SETXOFFSET, offset, (nint)offset);
+			Win32.User.SendMessage(SciHandle, SCI_SETXOFFSET, offset, offset);
 		}
 
 		public int GetVisiblePosition(int Gap)
 		{
 			// Reads the position nearest the client point (2 + Gap, 2) and makes it 1-based. With
 			// Gap 40 the point is x = 42.
-			return 1+Win32.User.SendMessage(SciHandle, SCI_POSITIONFROMPOINT, 2+Gap, (nint)2);
+			return 1+Win32.User.SendMessage(SciHandle, SCI_POSITIONFROMPOINT, 2+Gap, 2);
 		}
 
 		public void GetCursorPos(out int Row, out int Column)
@@ -1025,26 +1025,26 @@ namespace ScintillaTest
 			// Undoes the +1 from GetPosition to get the editor's 0-based position. Both outputs
 			// are then made 1-based.
 			int pos = GetPosition()-1;
-			Row = 1+Win32.User.SendMessage(SciHandle, SCI_LINEFROMPOSITION, pos, (nint)0);
-			Column = 1+Win32.User.SendMessage(SciHandle, SCI_GETCOLUMN, pos, (nint)0);
+			Row = 1+Win32.User.SendMessage(SciHandle, SCI_LINEFROMPOSITION, pos, 0);
+			Column = 1+Win32.User.SendMessage(SciHandle, SCI_GETCOLUMN, pos, 0);
 		}
 
 		public void ShowWhiteSpace(bool Show)
 		{
 			// One switch shows both end-of-line markers and whitespace.
-			Win32.User.SendMessage(SciHandle, SCI_SETVIEWEOL, Show ? 1 : 0 , (nint)0);
-			Win32.User.SendMessage(SciHandle, SCI_SETVIEWWS, Show ? 1 : 0 , (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_SETVIEWEOL, Show ? 1 : 0 , 0);
+			Win32.User.SendMessage(SciHandle, SCI_SETVIEWWS, Show ? 1 : 0 , 0);
 		}
 
 		public void ScintillaResize(int X, int Y, int Width, int Height)
 		{
          // Applies the same 50-pixel reduction as the constructor.
-         Win32.User.SetWindowPos(SciHandle, (nint)0, X, Y, Width-50, Height-50, 0);
-         Win32.User.SendMessage(SciHandle, SCI_GOTOLINE, 0, (nint)0);
+         Win32.User.SetWindowPos(SciHandle, 0, X, Y, Width-50, Height-50, 0);
+         Win32.User.SendMessage(SciHandle, SCI_GOTOLINE, 0, 0);
          int ll = GetLineLength(0);
-			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, ll-1, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, ll-1, 0);
 			// Whatever the earlier moves did, the caret ends at position 0.
-			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, 0, 0);
 		}
 
 		public void SetFont(string FontName)
@@ -1053,23 +1053,23 @@ namespace ScintillaTest
 			SendMessage(SciHandle, SCI_STYLESETFONT, 0, FontName);
 			// Restyles the whole text with style 0 so it picks up the new font. Styling starts at
 			// position 0 with mask 31, then GetTextLength() characters get style 0.
-			Win32.User.SendMessage(SciHandle, SCI_STARTSTYLING, 0, (nint)31);
-			Win32.User.SendMessage(SciHandle, SCI_SETSTYLING, GetTextLength(), (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_STARTSTYLING, 0, 31);
+			Win32.User.SendMessage(SciHandle, SCI_SETSTYLING, GetTextLength(), 0);
 		}
 
 		public void SetMarginWidthN(int MarginNumber, int Width)
 		{
-			Win32.User.SendMessage(SciHandle, SCI_SETMARGINWIDTHN, MarginNumber, (nint)Width);
+			Win32.User.SendMessage(SciHandle, SCI_SETMARGINWIDTHN, MarginNumber, Width);
 		}
 
 		public int GetTextLength()
 		{
-			return Win32.User.SendMessage(SciHandle, SCI_GETLENGTH, 0, (nint)0);
+			return Win32.User.SendMessage(SciHandle, SCI_GETLENGTH, 0, 0);
 		}
 
 		public int GetLineCount()
 		{
-			return Win32.User.SendMessage(SciHandle, SCI_GETLINECOUNT, 0, (nint)0);
+			return Win32.User.SendMessage(SciHandle, SCI_GETLINECOUNT, 0, 0);
 		}
 
 
@@ -1096,7 +1096,7 @@ namespace ScintillaTest
 
 				// Recorded before the text is replaced, so it reflects the file that was read.
 				_LastWriteDate = File.GetLastWriteTime(Pathname);
-				Win32.User.SendMessage(SciHandle, SCI_CLEARALL, 0, (nint)0);
+				Win32.User.SendMessage(SciHandle, SCI_CLEARALL, 0, 0);
 
 				int block = BLOCKSIZE;
 				while (block == BLOCKSIZE)
@@ -1106,17 +1106,17 @@ namespace ScintillaTest
 				}
 				f.Close();
 
-				Win32.User.SendMessage(SciHandle, SCI_GOTOLINE, 0, (nint)0);
+				Win32.User.SendMessage(SciHandle, SCI_GOTOLINE, 0, 0);
 				int ll = GetLineLength(0);
-				Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, ll-10, (nint)0);
+				Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, ll-10, 0);
 				// The caret always ends at position 0 after a load.
-				Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, 0, (nint)0);
+				Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, 0, 0);
 				// Sets a save point and empties the undo history, so the loaded text counts as
 				// unmodified and cannot be undone away.
 				Dirty = false;
 				// Opens the undo group that Message closes and reopens on every insertion.
 				// Changing this order changes how edits after a load are grouped for undo.
-				Win32.User.SendMessage(SciHandle, SCI_BEGINUNDOACTION, 0, (nint)0);
+				Win32.User.SendMessage(SciHandle, SCI_BEGINUNDOACTION, 0, 0);
 			}
 		}
 
@@ -1124,45 +1124,45 @@ namespace ScintillaTest
 		public bool CanUndo()
 		{
 			// True only for a result of exactly 1.
-			return Win32.User.SendMessage(SciHandle, SCI_CANUNDO, 0, (nint)0) == 1;
+			return Win32.User.SendMessage(SciHandle, SCI_CANUNDO, 0, 0) == 1;
 		}
 
 		public bool CanRedo()
 		{
-			return Win32.User.SendMessage(SciHandle, SCI_CANREDO, 0, (nint)0) == 1;
+			return Win32.User.SendMessage(SciHandle, SCI_CANREDO, 0, 0) == 1;
 		}
 
 		public void Undo()
 		{
-			Win32.User.SendMessage(SciHandle, SCI_UNDO, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_UNDO, 0, 0);
 		}
 
 		public void Redo()
 		{
-			Win32.User.SendMessage(SciHandle, SCI_REDO, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_REDO, 0, 0);
 		}
 
 		public void EmptyUndoBuffer()
 		{
-			Win32.User.SendMessage(SciHandle, SCI_EMPTYUNDOBUFFER, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_EMPTYUNDOBUFFER, 0, 0);
 		}
 
 		public void OverType(bool Enabled)
 		{
-			Win32.User.SendMessage(SciHandle, SCI_SETOVERTYPE, (Enabled ? 1 : 0), (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_SETOVERTYPE, (Enabled ? 1 : 0), 0);
 		}
 
 		public void SetSelectedText(int StartPos, int EndPos)
 		{
 			// The start is set before the end.
-			Win32.User.SendMessage(SciHandle, SCI_SETSELECTIONSTART, StartPos, (nint)0);
-			Win32.User.SendMessage(SciHandle, SCI_SETSELECTIONEND, EndPos, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_SETSELECTIONSTART, StartPos, 0);
+			Win32.User.SendMessage(SciHandle, SCI_SETSELECTIONEND, EndPos, 0);
 		}
 
 		public void Replace(int StartPos, int EndPos, string ReplaceString)
 		{
-			Win32.User.SendMessage(SciHandle, SCI_SETTARGETSTART, StartPos, (nint)0);
-			Win32.User.SendMessage(SciHandle, SCI_SETTARGETEND, EndPos, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_SETTARGETSTART, StartPos, 0);
+			Win32.User.SendMessage(SciHandle, SCI_SETTARGETEND, EndPos, 0);
 			// Replaces the target range StartPos..EndPos. The length passed is the string's
 			// character count.
 			SendMessage(SciHandle, SCI_REPLACETARGET, (uint)ReplaceString.Length, ReplaceString);
@@ -1177,8 +1177,8 @@ namespace ScintillaTest
 				p = p | SCFIND_WHOLEWORD;
 			// Moving the caret to StartPosition and then anchoring makes the search begin there.
 			// Returns the match start or -1. MatchCase plus WholeWord gives flags 4 | 2 = 6.
-			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, StartPosition, (nint)0);
-			Win32.User.SendMessage(SciHandle, SCI_SEARCHANCHOR, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_GOTOPOS, StartPosition, 0);
+			Win32.User.SendMessage(SciHandle, SCI_SEARCHANCHOR, 0, 0);
 			return SendMessage(SciHandle, SCI_SEARCHNEXT, p, Text);
 		}
 
@@ -1190,13 +1190,13 @@ namespace ScintillaTest
 			if (WholeWord)
 				p = p | SCFIND_WHOLEWORD;
 			// Anchors at the current selection start.
-			Win32.User.SendMessage(SciHandle, SCI_SEARCHANCHOR, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_SEARCHANCHOR, 0, 0);
 			return SendMessage(SciHandle, SCI_SEARCHPREV, p, Text);
 		}
 
 		public int GetLineLength(int LineNum)
 		{
-			return Win32.User.SendMessage(SciHandle, SCI_LINELENGTH, LineNum, (nint)0);
+			return Win32.User.SendMessage(SciHandle, SCI_LINELENGTH, LineNum, 0);
 		}
 
 		public StringBuilder GetLine(int LineNum)
@@ -1212,22 +1212,22 @@ namespace ScintillaTest
 
 		public void SelectAll()
 		{
-			Win32.User.SendMessage(SciHandle, SCI_SELECTALL, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_SELECTALL, 0, 0);
 		}
 
 		public void Cut()
 		{
-			Win32.User.SendMessage(SciHandle, SCI_CUT, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_CUT, 0, 0);
 		}
 
 		public void Copy()
 		{
-			Win32.User.SendMessage(SciHandle, SCI_COPY, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_COPY, 0, 0);
 		}
 
 		public void Paste()
 		{
-			Win32.User.SendMessage(SciHandle, SCI_PASTE, 0, (nint)0);
+			Win32.User.SendMessage(SciHandle, SCI_PASTE, 0, 0);
 		}
 
 		public void SaveFile(string Pathname)
@@ -1302,8 +1302,8 @@ namespace ScintillaTest
 								// group already being open, as ReadFile leaves it.
 								if ((nm.modificationType & (SC_MOD_INSERTTEXT | SC_MOD_DELETETEXT)) > 0)
 								{
-									Win32.User.SendMessage(SciHandle, SCI_ENDUNDOACTION, 0, (nint)0);
-									Win32.User.SendMessage(SciHandle, SCI_BEGINUNDOACTION, 0, (nint)0);
+									Win32.User.SendMessage(SciHandle, SCI_ENDUNDOACTION, 0, 0);
+									Win32.User.SendMessage(SciHandle, SCI_BEGINUNDOACTION, 0, 0);
 								}
 								break;
 
